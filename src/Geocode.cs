@@ -1,0 +1,196 @@
+using System;
+using System.Net;
+using System.Web.Script.Serialization;
+using System.Data.SqlClient;
+using System.Collections.Generic;
+using System.Linq;
+
+public class Geocode
+{
+    public bool GetGeography(String address, out LatLong location)
+    {
+        string key = "YOUR_GOOGLE_MAPS_API_KEY";
+        // The address is escaped so spaces, & and # cannot break the query string.
+        string url = "http://maps.google.com/maps/geo?q=" + Uri.EscapeDataString(address ?? string.Empty) + "&output=json&sensor=false&key=" + key;
+
+        WebClient wc = new WebClient();
+        string responsestring = wc.DownloadString(url);
+        wc.Dispose();
+
+        JavaScriptSerializer js = new JavaScriptSerializer();
+        dynamic parsedResult = js.DeserializeObject(responsestring);
+
+        // Assumes a Placemark array with at least one entry; a failed lookup throws here rather
+        // than returning false.
+        var placemark = ((object[])parsedResult["Placemark"])[0];
+        object[] plocation = (object[])((Dictionary<string, Object>)((Dictionary<string, Object>)placemark)["Point"])["coordinates"];
+
+        // Coordinates come in [longitude, latitude] order. The serializer gives Decimal, so it
+        // must be unboxed before converting to double.
+        double latitude = (double)(Decimal)plocation[1];
+        double longitude = (double)(Decimal)plocation[0];
+
+        location = new LatLong();
+        location.latitude = latitude;
+        location.longitude = longitude;
+
+        return true;
+    }
+
+    /// <summary>
+    /// Upserts: inserts a row if the professional has none, otherwise updates the existing row's
+    /// point.
+    /// </summary>
+    public void SetProfessionalGeography(int professionalid, LatLong g)
+    {
+        SqlConnection conn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["PetAppointmentsConnectionString"].ConnectionString);
+        conn.Open();
+        SqlCommand query = new SqlCommand("SELECT id FROM locations WHERE professionalid=@professionalid", conn);
+        SqlParameter pid = new SqlParameter("professionalid", professionalid);
+        query.Parameters.Add(pid);
+        int? id = (int?)query.ExecuteScalar();
+        if (id == null)
+        {
+            SqlCommand insert = new SqlCommand("INSERT INTO locations (professionalid, location) VALUES (@professionalid,geography::STGeomFromText(@location,4326))", conn);
+            pid = new SqlParameter("professionalid", professionalid);
+            insert.Parameters.Add(pid);
+            SqlParameter point = new SqlParameter("location", System.Data.SqlDbType.NVarChar, 50);
+            // WKT takes longitude first. The numbers are formatted with the current culture, so a
+            // comma decimal separator would break the text. 4326 is the WGS 84 SRID.
+            point.Value = "POINT(" + g.longitude + " " + g.latitude + ")";
+            insert.Parameters.Add(point);
+            insert.ExecuteNonQuery();
+        }
+        else
+        {
+            SqlCommand update = new SqlCommand("UPDATE locations SET location=geography::STGeomFromText(@location,4326) WHERE id=@locationid", conn);
+            SqlParameter point = new SqlParameter("location", System.Data.SqlDbType.NVarChar, 50);
+            point.Value = "POINT(" + g.longitude + " " + g.latitude + ")";
+            update.Parameters.Add(point);
+            SqlParameter lid = new SqlParameter("locationid", (int)id);
+            update.Parameters.Add(lid);
+            update.ExecuteNonQuery();
+        }
+        conn.Close();
+    }
+
+    public LatLong GetProfessionalLocation(int professionalid)
+    {
+        SqlConnection conn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["PetAppointmentsConnectionString"].ConnectionString);
+        conn.Open();
+        SqlCommand query = new SqlCommand("SELECT location.Lat, location.Long FROM locations WHERE professionalid=@professionalid", conn);
+        SqlParameter pid = new SqlParameter("professionalid", professionalid);
+        query.Parameters.Add(pid);
+        SqlDataReader reader = query.ExecuteReader();
+        LatLong latlong = new LatLong();
+        // Read's result is ignored, so a professional with no location row makes GetValue throw.
+        reader.Read();
+        latlong.latitude = (double)reader.GetValue(0);
+        latlong.longitude = (double)reader.GetValue(1);
+        conn.Close();
+        return latlong;
+    }
+
+    public void DeleteProfessionalLocation(int professionalid)
+    {
+        SqlConnection conn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["PetAppointmentsConnectionString"].ConnectionString);
+        conn.Open();
+        SqlCommand query = new SqlCommand("DELETE FROM locations WHERE professionalid=@professionalid", conn);
+        SqlParameter pid = new SqlParameter("professionalid", professionalid);
+        query.Parameters.Add(pid);
+        query.ExecuteNonQuery();
+        conn.Close();
+    }
+
+    /// <summary>
+    /// Returns activated professionals of the category, nearest first; STDistance is in metres for
+    /// SRID 4326.
+    /// </summary>
+    public List<ResultItem> GetClosestProfessionals(LatLong location, int catid)
+    {
+        SqlParameter point = new SqlParameter("location", System.Data.SqlDbType.NVarChar, 50);
+        point.Value = "POINT(" + location.longitude + " " + location.latitude + ")";
+        SqlParameter category = new SqlParameter("catid", System.Data.SqlDbType.Int);
+        category.Value = catid;
+
+
+        using (var dataContext = new PetDataContext())
+        {
+            dataContext.Connection.Open();
+            SqlCommand query = new SqlCommand("SELECT professionals.id, accounts.name, professionals.firstname, professionals.lastname, accounts.street as address1, " +
+                        "+' '+accounts.city+', '+accounts.state+' '+accounts.zip as address2, " +
+                        "locations.location.Lat as latitude, locations.location.Long as longitude, " +
+                        "locations.location.STDistance( geography::STGeomFromText(@location,4326)) as distance " +
+                        "FROM professionals INNER JOIN locations ON locations.professionalid = professionals.id " +
+                        "INNER JOIN accounts ON professionals.accountid = accounts.id " +
+                        "INNER JOIN accounttypes ON accounttypes.accountid = accounts.id " +
+                        "WHERE accounttypes.typeid = @catid " +
+                        "AND accounts.activated = 1 " +
+                        "ORDER BY distance", (SqlConnection)dataContext.Connection);
+            query.Parameters.Add(point);
+            query.Parameters.Add(category);
+            // Translate maps columns to ResultItem members by name, so the aliases must match its
+            // member names.
+            var result = dataContext.Translate<ResultItem>(query.ExecuteReader());
+            return result.Cast<ResultItem>().ToList();
+        }
+    }
+
+    public List<ResultItem> GetProfessionalsByCategory(int catid)
+    {
+        SqlParameter category = new SqlParameter("catid", System.Data.SqlDbType.Int);
+        category.Value = catid;
+
+        using (var dataContext = new PetDataContext())
+        {
+            dataContext.Connection.Open();
+            // Unlike GetClosestProfessionals, this does not filter on accounts.activated.
+            SqlCommand query = new SqlCommand("SELECT professionals.id, accounts.name, professionals.firstname, professionals.lastname, accounts.street as address1, " +
+                        "+' '+accounts.city+', '+accounts.state+' '+accounts.zip as address2, " +
+                        "locations.location.Lat as latitude, locations.location.Long as longitude " +
+                        "FROM professionals INNER JOIN locations ON locations.professionalid = professionals.id " +
+                        "INNER JOIN accounts ON professionals.accountid = accounts.id " +
+                        "INNER JOIN accounttypes ON accounttypes.accountid = accounts.id " +
+                        "WHERE accounttypes.typeid = @catid", (SqlConnection)dataContext.Connection);
+            query.Parameters.Add(category);
+            var result = dataContext.Translate<ResultItem>(query.ExecuteReader());
+            return result.Cast<ResultItem>().ToList();
+        }
+    }
+
+    public List<ResultItem> GetFeaturedProfessionals()
+    {
+        using (var dataContext = new PetDataContext())
+        {
+            dataContext.Connection.Open();
+            SqlCommand query = new SqlCommand("SELECT professionals.id, accounts.name, professionals.firstname, professionals.lastname, accounts.street as address1, " +
+                "+' '+accounts.city+', '+accounts.state+' '+accounts.zip as address2, " +
+                "locations.location.Lat as latitude, locations.location.Long as longitude " +
+                "FROM professionals INNER JOIN locations ON locations.professionalid = professionals.id " +
+                "INNER JOIN accounts ON professionals.accountid = accounts.id", (SqlConnection)dataContext.Connection);
+            var result = dataContext.Translate<ResultItem>(query.ExecuteReader());
+            return result.Cast<ResultItem>().ToList();
+        }
+    }
+
+    public List<ResultItem> GetFavoriteProfessionals(int loginid)
+    {
+        SqlParameter login = new SqlParameter("loginid", System.Data.SqlDbType.Int);
+        login.Value = loginid;
+
+        using (var dataContext = new PetDataContext())
+        {
+            dataContext.Connection.Open();
+            // This selects an address column, not address1/address2, and uses no loginid parameter
+            // in the SQL.
+            SqlCommand query = new SqlCommand("SELECT professionals.id, accounts.name, professionals.firstname, professionals.lastname, accounts.street+' '+accounts.city+' '+accounts.state+' '+accounts.zip as address, " +
+                        "locations.location.Lat as latitude, locations.location.Long as longitude " +
+                        "FROM professionals INNER JOIN locations ON locations.professionalid = professionals.id " +
+                        "INNER JOIN accounts ON professionals.accountid = accounts.id", (SqlConnection)dataContext.Connection);
+            query.Parameters.Add(login);
+            var result = dataContext.Translate<ResultItem>(query.ExecuteReader());
+            return result.Cast<ResultItem>().ToList();
+        }
+    }
+
+}

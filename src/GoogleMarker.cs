@@ -1,0 +1,12 @@
+using System.Web;
+using System.Web.SessionState;
+
+/// <summary>
+/// Has no members beyond an empty constructor.
+/// </summary>
+public class GoogleMarker
+{
+    public GoogleMarker()
+    {
+    }
+}
