@@ -191,3 +191,34 @@ public class AppointmentInfo : Appointment
     [DataMember]
     public string reasonslist { get; set; }
 }
+
+/// <summary>
+/// One of a professional's fields (a TypeField's name with its contents and image).
+/// </summary>
+[Serializable()]
+[DataContract]
+public class ProfessionalFieldData
+{
+    [DataMember]
+    public string name { get; set; }
+
+    [DataMember]
+    public string contents { get; set; }
+
+    [DataMember]
+    public Binary image { get; set; }
+}
+
+/// <summary>
+/// A visit reason a professional offers.
+/// </summary>
+[Serializable()]
+[DataContract]
+public class VisitReasonInfo
+{
+    [DataMember]
+    public int id { get; set; }
+
+    [DataMember]
+    public string name { get; set; }
+}

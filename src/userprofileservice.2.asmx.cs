@@ -5,10 +5,7 @@ using System.Web.Services;
 using System.Net.Mail;
 using System.Web.Script.Serialization;
 
-[WebService(Namespace = "http://tempuri.org/")]
-[WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
-[System.Web.Script.Services.ScriptService]
-public class userprofileservice : System.Web.Services.WebService
+public partial class userprofileservice : System.Web.Services.WebService
 {
 
     [WebMethod(EnableSession = true)]

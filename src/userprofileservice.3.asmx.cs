@@ -7,10 +7,7 @@ using System.Web.Script.Serialization;
 using System.Web.Script.Services;
 using System.Net.Mail;
 
-[System.Web.Script.Services.ScriptService]
-[WebService(Namespace = "http://tempuri.org/")]
-[WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
-public class userprofileservice : System.Web.Services.WebService
+public partial class userprofileservice : System.Web.Services.WebService
 {
     [WebMethod(EnableSession=true)]
     public string getfirstpetbyuser()

@@ -7,7 +7,7 @@ using System.Web.Script.Serialization; // for passing anonymous JSON
 [WebService(Namespace = "http://tempuri.org/")]
 [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
 [System.Web.Script.Services.ScriptService]
-public class userprofileservice : System.Web.Services.WebService {
+public partial class userprofileservice : System.Web.Services.WebService {
     [WebMethod(EnableSession = true)]
 	public string updatepetinformation(string items) {
         JavaScriptSerializer serializer = new JavaScriptSerializer();

@@ -1,0 +1,12 @@
+using Xunit;
+
+public class PetServiceTests
+{
+    [Fact]
+    public void RatingsReadAsWords()
+    {
+        var service = new PetService();
+        Assert.Equal("Highly Recommended", service.getRatingRecommend(5));
+        Assert.Equal("Probably not", service.getRatingRecommend(2));
+    }
+}
