@@ -288,6 +288,17 @@ public class TSql
         if (k.Kind == 's') return true;
         if (k.Kind == 'p') return isTextParameter(k.Text);
         if (k.Kind == 'i') return textColumns.Contains(k.Name.ToLowerInvariant());
+        if (k.Text == ")")
+        {
+            // A parenthesised concatenation, converted before this one.
+            int depth = 0;
+            for (int j = i; j >= 0; j--)
+            {
+                if (t[j].Text == ")") depth++;
+                else if (t[j].Text == "(" && --depth == 0) return false;
+                else if (depth == 1 && t[j].Text == "||") return true;
+            }
+        }
         return k.Kind == 'x' && k.Text.StartsWith("CAST(") && k.Text.EndsWith(" AS TEXT)");
     }
 
