@@ -15,7 +15,7 @@ public class DynamicMultipleHostHeadersBinding : ServiceHostFactory
         // configured host, whatever headers or bindings IIS reports.
         Uri[] myBaseAddress = { GetDynamicURI() };
 
-        return base.CreateServiceHost(constructorString, myBaseAddress);
+        return CreateServiceHost(System.Web.Compilation.BuildManager.GetType(constructorString, true), myBaseAddress);
     }
 
     private Uri GetDynamicURI()

@@ -567,6 +567,8 @@ public class PetService : IPetService
                 app.Breed = breed;
                 app.PetTemperament = temperament;
                 app.PetDoB = dob;
+                app.newclient = !pdc.ProfessionalsClients.Any(pc => pc.professionalid == basetime.professionalid && pc.accountid == loginid);
+                app.active = true;
 
                 if (petType != "")
                 {

@@ -1,0 +1,13 @@
+#!/usr/bin/env bash
+# Starts the site at http://127.0.0.1:8080/ until stopped: the SQL Server stand-in, the ASP.NET host
+# (fastcgi-mono-server4 on src/) and nginx in front of it. Build first (README).
+set -euo pipefail
+cd "$(dirname "$0")"
+root=$PWD
+mkdir -p run/tmp
+[ -s src/App_Data/aspnetdb.sqlite ] || sqlite3 src/App_Data/aspnetdb.sqlite < db/aspnetdb.sql
+trap 'kill $(jobs -p) 2>/dev/null; wait' EXIT INT TERM
+dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll 14330 run/PetAppointments.db db/schema.sql &
+(cd src && MONO_IOMAP=all exec fastcgi-mono-server4 /applications=/:"$root/src" /socket=tcp:127.0.0.1:9000) &
+nginx -p "$root/run" -c "$root/host/nginx.conf" &
+wait -n
