@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Starts the site at http://127.0.0.1:8080/ until stopped: the SQL Server stand-in, the ASP.NET host
+# Starts the site at http://127.0.0.1:8080/ until stopped: the SQL Server and mail stand-ins, the ASP.NET host
 # (fastcgi-mono-server4 on src/) and nginx in front of it. Build first (README).
 set -euo pipefail
 cd "$(dirname "$0")"
@@ -8,6 +8,7 @@ mkdir -p run/tmp
 [ -s src/App_Data/aspnetdb.sqlite ] || sqlite3 src/App_Data/aspnetdb.sqlite < db/aspnetdb.sql
 trap 'kill $(jobs -p) 2>/dev/null; wait' EXIT INT TERM
 dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll 14330 run/PetAppointments.db db/schema.sql &
+dotnet stubs/Smtp/bin/Debug/net10.0/Smtp.dll 2525 src/App_Data/mail &
 (cd src && MONO_IOMAP=all exec fastcgi-mono-server4 /applications=/:"$root/src" /socket=tcp:127.0.0.1:9000) &
 nginx -p "$root/run" -c "$root/host/nginx.conf" &
 wait -n

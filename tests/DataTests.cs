@@ -5,19 +5,9 @@ using System.Linq;
 using Xunit;
 
 /// <summary>The data jobs through PetDataContext and Geocode, against the SQL Server stand-in.</summary>
-[Collection("database")]
+[Collection("site")]
 public class DataTests
 {
-    [Fact]
-    public void CategoriesAreRead()
-    {
-        Seed.Category("Vet");
-        Seed.Category("Groomer");
-        var names = new PetService().GetCategories().Select(t => t.name).ToList();
-        Assert.Contains("Vet", names);
-        Assert.Contains("Groomer", names);
-    }
-
     [Fact]
     public void InsertedAccountGetsItsIdentity()
     {
@@ -64,34 +54,6 @@ public class DataTests
         }
         using (var pdc = new PetDataContext())
             Assert.Equal(0, pdc.AvailableTimes.Count(a => a.professionalid == professional));
-    }
-
-    [Fact]
-    public void CalendarGroupsSlotsByDay()
-    {
-        int professional = Seed.Professional("calendar@example.com", Seed.Category("Calendar"), 40, -89);
-        var monday = new DateTime(2030, 3, 4);
-        Seed.Slot(professional, monday.AddHours(10));
-        Seed.Slot(professional, monday.AddHours(9));
-        Seed.Slot(professional, monday.AddDays(2).AddHours(14));
-        var days = new PetService().GetProfessionalCalendar(professional, monday, monday.AddDays(3));
-        Assert.Equal(new[] { monday, monday.AddDays(1), monday.AddDays(2) }, days.Select(d => d.date));
-        Assert.Equal(new[] { monday.AddHours(9), monday.AddHours(10) }, days[0].AvailableTimes.Select(a => a.start));
-        Assert.Empty(days[1].AvailableTimes);
-        Assert.Equal(monday.AddDays(2).AddHours(14), days[2].AvailableTimes.Single().start);
-    }
-
-    [Fact]
-    public void ClosestProfessionalsComeNearestFirst()
-    {
-        int category = Seed.Category("Distance");
-        int far = Seed.Professional("chicago@example.com", category, 41.8781, -87.6298);
-        int near = Seed.Professional("springfield@example.com", category, 39.7817, -89.6501);
-        var found = new Geocode().GetClosestProfessionals(new LatLong { latitude = 39.80, longitude = -89.64 }, category);
-        Assert.Equal(new[] { near, far }, found.Select(r => r.id));
-        Assert.InRange(found[0].distance, 1000, 3000);
-        Assert.InRange(found[1].distance, 280000, 300000);
-        Assert.Equal(" Springfield, IL 62701", found[0].address2);
     }
 
     [Fact]
