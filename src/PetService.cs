@@ -133,7 +133,7 @@ public class PetService : IPetService
 
 
 
-    protected String HashString(String Value)
+    public String HashString(String Value)
     {
         var x = new MD5CryptoServiceProvider();
         byte[] data = System.Text.Encoding.ASCII.GetBytes(Value);
@@ -242,6 +242,8 @@ public class PetService : IPetService
 
 
                 int userid = a.id;
+                string ticket = FormsAuthentication.Encrypt(new FormsAuthenticationTicket(userid.ToString(), false, 30));
+                System.ServiceModel.Web.WebOperationContext.Current.OutgoingResponse.Headers.Add(System.Net.HttpResponseHeader.SetCookie, FormsAuthentication.FormsCookieName + "=" + ticket + "; path=/; HttpOnly");
                 MembershipUser membershipUser = Membership.GetUser(userid.ToString());
  
                 if (membershipUser == null)

@@ -91,6 +91,7 @@ public partial class userprofileservice : System.Web.Services.WebService
         }
         using (PetDataContext _ctx = new PetDataContext())
         {
+            _ctx.DeferredLoadingEnabled = false;
             int _userid = int.Parse(Session["petlog"].ToString());
             if ((from p in _ctx.Pets
                  where p.userid == _userid
@@ -115,6 +116,7 @@ public partial class userprofileservice : System.Web.Services.WebService
         }
         using (PetDataContext _ctx = new PetDataContext())
         {
+            _ctx.DeferredLoadingEnabled = false;
             int _id = int.Parse(id);
             if ((from p in _ctx.Pets
                  where p.id == _id

@@ -53,3 +53,15 @@ public static class Seed
         }
     }
 }
+
+public static class Owner
+{
+    /// <summary>An activated owner account, logged in through the site.</summary>
+    public static Browser LoggedIn(string email, out int id)
+    {
+        id = Seed.Account(email).id;
+        var browser = new Browser();
+        Xunit.Assert.True(browser.Login(email, "secret")["success"]);
+        return browser;
+    }
+}

@@ -15,6 +15,7 @@ public class Site : IDisposable
     public const string Url = "http://127.0.0.1:8080/";
     public static readonly string Root = FindRoot();
     public static readonly string MailFolder = Path.Combine(Root, "src/App_Data/mail");
+    static readonly string TestPages = Path.Combine(Root, "src/testpages");
     readonly Process start;
 
     static string FindRoot()
@@ -29,7 +30,10 @@ public class Site : IDisposable
         foreach (var file in Directory.GetFiles(Directory.CreateDirectory(Path.Combine(Root, "run")).FullName, "PetAppointments.db*")) File.Delete(file);
         File.Delete(Path.Combine(Root, "src/App_Data/aspnetdb.sqlite"));
         foreach (var mail in Directory.GetFiles(MailFolder, "*.eml")) File.Delete(mail);
-        start = Process.Start(new ProcessStartInfo("bash", Path.Combine(Root, "start.sh")) { UseShellExecute = false });
+        // The tests' own pages, which make the calls that the site's pages make.
+        Directory.CreateDirectory(TestPages);
+        foreach (var page in Directory.GetFiles(Path.Combine(Root, "tests/pages"))) File.Copy(page, Path.Combine(TestPages, Path.GetFileName(page)), true);
+        start = Process.Start(new ProcessStartInfo("bash", "-c 'exec ./start.sh > run/site.log 2>&1'") { UseShellExecute = false, WorkingDirectory = Root });
         for (int i = 0; ; i++)
         {
             try
@@ -47,6 +51,7 @@ public class Site : IDisposable
     {
         Process.Start("kill", "-TERM " + start.Id).WaitForExit();
         start.WaitForExit(20000);
+        Directory.Delete(TestPages, true);
     }
 
     /// <summary>A GET of a PetService operation, its JSON answer parsed.</summary>
@@ -71,8 +76,9 @@ public class Site : IDisposable
     {
         var content = new StringContent(new JavaScriptSerializer().Serialize(body), Encoding.UTF8, "application/json");
         var response = client.PostAsync(Url + path, content).Result;
-        Assert.Equal(HttpStatusCode.OK, response.StatusCode);
-        return Parse(response.Content.ReadAsStringAsync().Result);
+        string answer = response.Content.ReadAsStringAsync().Result;
+        Assert.True(response.StatusCode == HttpStatusCode.OK, path + ": " + answer);
+        return Parse(answer);
     }
 }
 

@@ -1,7 +1,8 @@
 // Stand-in for the parts of .NET's WCF webHttp that Mono lacks, joined to an endpoint through web.config
 // (<extensions><behaviorExtensions> and an endpoint behaviour). It reads a Wrapped JSON body with several members,
-// Nullable and byte[] query-string values, and answers an operation's exception with an HTTP 400 error page
-// instead of a fault message (which Mono's JSON encoder cannot write).
+// Nullable and byte[] query-string values, answers an operation's exception with an HTTP 400 error page instead of
+// a fault message (which Mono's JSON encoder cannot write), and runs each operation outside the ambient
+// transaction that Mono's dispatcher leaves behind.
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -30,6 +31,12 @@ public class MonoWebHttpBehavior : WebHttpBehavior
             : parameters.Length > 1;
         if (!special) return base.GetRequestDispatchFormatter(operation, endpoint);
         return new RequestFormatter(parameters, get, GetQueryStringConverter(operation));
+    }
+
+    public override void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)
+    {
+        base.ApplyDispatchBehavior(endpoint, endpointDispatcher);
+        endpointDispatcher.DispatchRuntime.MessageInspectors.Add(new NoAmbientTransaction());
     }
 
     protected override void AddServerErrorHandlers(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)
@@ -111,6 +118,21 @@ public class MonoWebHttpBehavior : WebHttpBehavior
         {
             throw new NotSupportedException();
         }
+    }
+
+    /// <summary>
+    /// Mono's dispatcher leaves an ambient transaction on its thread after an operation; a later operation on that
+    /// thread would run inside it (LINQ to SQL and SqlClient enlist) and its changes would never commit.
+    /// </summary>
+    class NoAmbientTransaction : IDispatchMessageInspector
+    {
+        public object AfterReceiveRequest(ref Message request, IClientChannel channel, InstanceContext instanceContext)
+        {
+            System.Transactions.Transaction.Current = null;
+            return null;
+        }
+
+        public void BeforeSendReply(ref Message reply, object correlationState) { }
     }
 
     /// <summary>An operation's exception answers HTTP 400 with the short error page of .NET's webHttp.</summary>
