@@ -11,7 +11,7 @@ public class Geocode
     {
         string key = "YOUR_GOOGLE_MAPS_API_KEY";
         // The address is escaped so spaces, & and # cannot break the query string.
-        string url = "http://maps.google.com/maps/geo?q=" + Uri.EscapeDataString(address ?? string.Empty) + "&output=json&sensor=false&key=" + key;
+        string url = System.Configuration.ConfigurationManager.AppSettings["GoogleGeocoderUrl"] + "?q=" + Uri.EscapeDataString(address ?? string.Empty) + "&output=json&sensor=false&key=" + key;
 
         WebClient wc = new WebClient();
         string responsestring = wc.DownloadString(url);

@@ -174,7 +174,7 @@ public class GoogleCalendar
         calendar.Hidden = false;
         calendar.Selected = true;
 
-        Uri postUri = new Uri("http://www.google.com/calendar/feeds/default/owncalendars/full");
+        Uri postUri = new Uri(System.Configuration.ConfigurationManager.AppSettings["GoogleOwnCalendarsUrl"]);
         CalendarEntry newCalendar = googleService.Insert(postUri, calendar);
         // When the returned title differs from the one requested, the calendar is found again by
         // name or summary and renamed.
@@ -202,7 +202,7 @@ public class GoogleCalendar
 
         // Instantiate a CalendarQuery object to query an individual's calendar
         CalendarQuery query = new CalendarQuery();
-        query.Uri = new Uri("http://www.google.com/calendar/feeds/default/owncalendars/full");
+        query.Uri = new Uri(System.Configuration.ConfigurationManager.AppSettings["GoogleOwnCalendarsUrl"]);
 
         try
         {
@@ -236,7 +236,7 @@ public class GoogleCalendar
 
         // Instantiate a CalendarQuery object to query an individual's calendar
         CalendarQuery query = new CalendarQuery();
-        query.Uri = new Uri("http://www.google.com/calendar/feeds/default/owncalendars/full");
+        query.Uri = new Uri(System.Configuration.ConfigurationManager.AppSettings["GoogleOwnCalendarsUrl"]);
 
         CalendarFeed feed = googleService.Query(query);
         // Calendars are matched by the URI of their first link, so calendarUrl has to be given in
@@ -431,6 +431,7 @@ public class GoogleCalendar
             }
 
             // Set account credentials					
+            ((GDataGAuthRequestFactory)googleService.RequestFactory).Handler = System.Configuration.ConfigurationManager.AppSettings["GoogleClientLoginUrl"];
             googleService.setUserCredentials("calendar-account@example.com", "YOUR_PASSWORD");
             logged = true;
 
