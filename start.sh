@@ -8,7 +8,7 @@ mkdir -p run/tmp
 # The Google stand-in's certificate for 127.0.0.1, added to Mono's trust store (the GData client always calls the
 # feeds over HTTPS).
 if [ ! -s run/google.crt ]; then
-  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj /CN=127.0.0.1 -addext subjectAltName=IP:127.0.0.1 \
+  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=127.0.0.1/OU=Google stand-in $(date +%s)$RANDOM" -addext subjectAltName=IP:127.0.0.1 \
     -keyout run/google.key -out run/google.crt 2>/dev/null
   cert-sync run/google.crt >/dev/null
 fi
