@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text;
@@ -30,6 +31,7 @@ public class Site : IDisposable
         foreach (var file in Directory.GetFiles(Directory.CreateDirectory(Path.Combine(Root, "run")).FullName, "PetAppointments.db*")) File.Delete(file);
         File.Delete(Path.Combine(Root, "src/App_Data/aspnetdb.sqlite"));
         foreach (var mail in Directory.GetFiles(MailFolder, "*.eml")) File.Delete(mail);
+        foreach (var image in Directory.GetFiles(Path.Combine(Root, "src/images"), "*.*", SearchOption.AllDirectories).Where(f => !f.EndsWith(".keep"))) File.Delete(image);
         // The tests' own pages, which make the calls that the site's pages make.
         Directory.CreateDirectory(TestPages);
         foreach (var page in Directory.GetFiles(Path.Combine(Root, "tests/pages"))) File.Copy(page, Path.Combine(TestPages, Path.GetFileName(page)), true);

@@ -157,6 +157,20 @@ public class MonoWebHttpBehavior : WebHttpBehavior
     }
 }
 
+/// <summary>
+/// The same ambient transaction stays on the ASP.NET thread that ran a WCF operation, where a later page or ASMX request
+/// would run inside it; this module, in web.config's modules, clears it as each request begins.
+/// </summary>
+public class NoAmbientTransactionModule : System.Web.IHttpModule
+{
+    public void Init(System.Web.HttpApplication application)
+    {
+        application.BeginRequest += (sender, e) => System.Transactions.Transaction.Current = null;
+    }
+
+    public void Dispose() { }
+}
+
 /// <summary>The web.config element that adds MonoWebHttpBehavior to an endpoint.</summary>
 public class MonoWebHttpElement : BehaviorExtensionElement
 {
