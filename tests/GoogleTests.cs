@@ -100,15 +100,10 @@ public class GoogleTests
         Uri feed = NewCalendar("Sync");
         int professional = Seed.Professional("sync@example.com", Seed.Category("Sync"), 40, -89);
         int owner = Seed.Account("sync-owner@example.com").id;
-        int reason;
+        int reason = Seed.Reason(professional, "Checkup", 30);
         using (var pdc = new PetDataContext())
         {
             pdc.Professionals.Single(p => p.id == professional).calendarurl = feed.AbsoluteUri;
-            var visit = new VisitReason { typeid = 1, name = "Checkup" };
-            pdc.VisitReasons.InsertOnSubmit(visit);
-            pdc.SubmitChanges();
-            reason = visit.id;
-            pdc.ReasonDurations.InsertOnSubmit(new ReasonDuration { professionalid = professional, reasonid = reason, duration = 30 });
             pdc.SubmitChanges();
         }
         var day = DateTime.Today.AddDays(3);

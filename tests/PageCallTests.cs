@@ -7,19 +7,6 @@ using Xunit;
 [Collection("site")]
 public class PageCallTests
 {
-    static int Reason(int professional, int? duration)
-    {
-        using (var pdc = new PetDataContext())
-        {
-            var reason = new VisitReason { typeid = 1, name = "Visit" };
-            pdc.VisitReasons.InsertOnSubmit(reason);
-            pdc.SubmitChanges();
-            if (duration.HasValue) pdc.ReasonDurations.InsertOnSubmit(new ReasonDuration { professionalid = professional, reasonid = reason.id, duration = duration });
-            pdc.SubmitChanges();
-            return reason.id;
-        }
-    }
-
     [Fact]
     public void ProfessionalIsReadWithCategoryAndFreeSlots()
     {
@@ -41,7 +28,7 @@ public class PageCallTests
         int category = Seed.Category("Reasons");
         int able = Seed.Professional("able@example.com", category, 40, -89);
         int without = Seed.Professional("without@example.com", category, 40, -89);
-        int reason = Reason(able, 60);
+        int reason = Seed.Reason(able, "Visit", 60);
         var day = DateTime.Today.AddDays(2);
         foreach (var p in new[] { able, without })
         {
@@ -60,7 +47,7 @@ public class PageCallTests
     {
         int professional = Seed.Professional("pagebook@example.com", Seed.Category("PageBook"), 40, -89);
         int owner = Seed.Account("pagebook-owner@example.com").id;
-        int reason = Reason(professional, 30);
+        int reason = Seed.Reason(professional, "Visit", 30);
         var day = new DateTime(2030, 8, 5);
         int first = Seed.Slot(professional, day.AddHours(9)), second = Seed.Slot(professional, day.AddHours(10));
         var service = new PetService();

@@ -42,6 +42,28 @@ public static class Seed
         }
     }
 
+    /// <summary>A visit reason, with the professional's duration for it when one is given.</summary>
+    public static int Reason(int professionalid, string name, int? duration)
+    {
+        using (var pdc = new PetDataContext())
+        {
+            var reason = new VisitReason { typeid = 1, name = name };
+            pdc.VisitReasons.InsertOnSubmit(reason);
+            pdc.SubmitChanges();
+            if (duration.HasValue) pdc.ReasonDurations.InsertOnSubmit(new ReasonDuration { professionalid = professionalid, reasonid = reason.id, duration = duration });
+            pdc.SubmitChanges();
+            return reason.id;
+        }
+    }
+
+    public static string Json(object o) { return new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(o); }
+
+    /// <summary>The messages in the mail folder addressed to an address.</summary>
+    public static string[] Mails(string to)
+    {
+        return System.IO.Directory.GetFiles(Site.MailFolder, "*.eml").Select(System.IO.File.ReadAllText).Where(m => m.Contains("To: " + to) || m.Contains("<" + to + ">")).ToArray();
+    }
+
     public static int Slot(int professionalid, DateTime start, bool locked = false)
     {
         using (var pdc = new PetDataContext())

@@ -62,17 +62,7 @@ public class ServiceTests
     {
         int professional = Seed.Professional("book@example.com", Seed.Category("Book"), 40, -89);
         int owner = Seed.Account("booker@example.com").id;
-        int checkup, surgery;
-        using (var pdc = new PetDataContext())
-        {
-            var reasons = new[] { new VisitReason { typeid = 1, name = "Checkup" }, new VisitReason { typeid = 1, name = "Surgery" } };
-            pdc.VisitReasons.InsertAllOnSubmit(reasons);
-            pdc.SubmitChanges();
-            checkup = reasons[0].id;
-            surgery = reasons[1].id;
-            pdc.ReasonDurations.InsertOnSubmit(new ReasonDuration { professionalid = professional, reasonid = checkup, duration = 60 });
-            pdc.SubmitChanges();
-        }
+        int checkup = Seed.Reason(professional, "Checkup", 60), surgery = Seed.Reason(professional, "Surgery", null);
         var nine = new DateTime(2030, 4, 1, 9, 0, 0);
         int first = Seed.Slot(professional, nine), second = Seed.Slot(professional, nine.AddMinutes(30));
         int alone = Seed.Slot(professional, nine.AddHours(3));

@@ -8,13 +8,6 @@ using Xunit;
 [Collection("site")]
 public class UserProfileTests
 {
-    static string Json(object o) { return new JavaScriptSerializer().Serialize(o); }
-
-    static string[] Mails(string to)
-    {
-        return Directory.GetFiles(Site.MailFolder, "*.eml").Select(File.ReadAllText).Where(m => m.Contains(to)).ToArray();
-    }
-
     [Fact]
     public void SignUpMailsTheLinkThatActivatesTheAccount()
     {
@@ -22,7 +15,7 @@ public class UserProfileTests
         var created = Site.Post(new System.Net.Http.HttpClient(), "PetService.svc/CreateLogin",
             new { email = "mira@example.com", password = "pw1", firstname = "Mira", lastname = "Stone", phone = "555-0111", isprovider = false })["CreateLoginResult"];
         int id = created["id"];
-        var mails = Mails("mira@example.com");
+        var mails = Seed.Mails("mira@example.com");
         Assert.Equal(2, mails.Length);
         Assert.All(mails, m => Assert.Contains("Hello Mira,", m));
         string link = mails.Select(m => System.Text.RegularExpressions.Regex.Match(m, @"activate\.aspx\?id=\d+&(amp;)?hash=[0-9a-f]+").Value).Single(l => l != "").Replace("&amp;", "&");
@@ -62,14 +55,14 @@ public class UserProfileTests
         int id;
         var browser = Owner.LoggedIn("profile@example.com", out id);
         var profile = new { firstnameTxt = "Ivy", lastnameTxt = "North", emailTxt = "", phoneTxt = "555-0222", emailCheckBox = true, smsTextCheckBox = false, oldPassTxt = "wrong", newPassTxt = "other" };
-        Assert.Equal("Successfully saved .. ", browser.Call("updateownerprofile", new { items = Json(profile) }));
+        Assert.Equal("Successfully saved .. ", browser.Call("updateownerprofile", new { items = Seed.Json(profile) }));
         using (var pdc = new PetDataContext())
         {
             var account = pdc.Accounts.Single(a => a.id == id);
             Assert.Equal(new object[] { "Ivy", "North", "profile@example.com", "555-0222", true, false, "secret" },
                 new object[] { account.firstname, account.lastname, account.email, account.phone, account.notifyemail, account.notifysms, account.password });
         }
-        browser.Call("updateownerprofile", new { items = Json(new { firstnameTxt = "", lastnameTxt = "", emailTxt = "", phoneTxt = "", emailCheckBox = true, smsTextCheckBox = false, oldPassTxt = "secret", newPassTxt = "changed" }) });
+        browser.Call("updateownerprofile", new { items = Seed.Json(new { firstnameTxt = "", lastnameTxt = "", emailTxt = "", phoneTxt = "", emailCheckBox = true, smsTextCheckBox = false, oldPassTxt = "secret", newPassTxt = "changed" }) });
         using (var pdc = new PetDataContext())
             Assert.Equal("changed", pdc.Accounts.Single(a => a.id == id).password);
     }
@@ -111,7 +104,7 @@ public class UserProfileTests
     {
         return new
         {
-            items = Json(new System.Collections.Generic.Dictionary<string, object> {
+            items = Seed.Json(new System.Collections.Generic.Dictionary<string, object> {
                 { "currentpetid", currentpetid }, { "txt_petname", name }, { "txt_petdob", "2020-05-01" }, { "ddl_gender", "F" },
                 { "ddl_pettype", pettype.ToString() }, { "ddl_breed", "" }, { "txt_immuni", "rabies" }, { "txt_spayed", "yes" },
                 { "txt_addanote", "shy" }, { "txt_weight", "12" },
@@ -168,29 +161,19 @@ public class UserProfileTests
 [Collection("site")]
 public class AppointmentMailTests
 {
-    static string Json(object o) { return new JavaScriptSerializer().Serialize(o); }
-
-    static string[] Mails(string to)
-    {
-        return Directory.GetFiles(Site.MailFolder, "*.eml").Select(File.ReadAllText).Where(m => m.Contains("To: " + to) || m.Contains("<" + to + ">")).ToArray();
-    }
-
     /// <summary>A professional with a 30-minute checkup, and an owner who booked its slot through PetService.svc.</summary>
     static int Booked(string name, Browser owner, int ownerId, out int slot, out int professional)
     {
         professional = Seed.Professional(name + "-vet@example.com", Seed.Category(name), 40, -89);
+        int reason = Seed.Reason(professional, "Checkup", 30);
         using (var pdc = new PetDataContext())
         {
-            var reason = new VisitReason { typeid = 1, name = "Checkup" };
-            pdc.VisitReasons.InsertOnSubmit(reason);
-            pdc.SubmitChanges();
-            pdc.ReasonDurations.InsertOnSubmit(new ReasonDuration { professionalid = professional, reasonid = reason.id, duration = 30 });
             int id = professional;
             pdc.Professionals.Single(p => p.id == id).notifyemail = true;
             pdc.Accounts.Single(a => a.id == ownerId).notifyemail = true;
             pdc.SubmitChanges();
             slot = Seed.Slot(professional, new DateTime(2030, 5, 6, 9, 0, 0));
-            Assert.True(Site.Get("BookAppointments?avtimeid=" + slot + "&loginid=" + ownerId + "&reasonids=" + reason.id +
+            Assert.True(Site.Get("BookAppointments?avtimeid=" + slot + "&loginid=" + ownerId + "&reasonids=" + reason +
                 "&petType=Cat&specialInstructionstring=gentle&petName=Tom&petWeight=4&petGender=M&breed=Siamese&temperament=calm&dob=2021-02-03T00:00:00")["success"]);
             return pdc.Appointments.Single(a => a.accountid == ownerId).id;
         }
@@ -220,7 +203,7 @@ public class AppointmentMailTests
         var owner = Owner.LoggedIn("confirm@example.com", out ownerId);
         int appointment = Booked("confirm", owner, ownerId, out slot, out professional);
         Assert.Equal("sent", owner.Get("testpages/confirmations.aspx?slot=" + slot).Trim());
-        string toOwner = Mails("confirm@example.com").Single(), toProfessional = Mails("confirm-vet@example.com").Single();
+        string toOwner = Seed.Mails("confirm@example.com").Single(), toProfessional = Seed.Mails("confirm-vet@example.com").Single();
         Assert.Contains("Hello Ann Lee,", toOwner);
         Assert.Contains(slot + "-" + appointment, toOwner);
         Assert.Contains("Tom (Cat, Siamese, M)", toOwner);
@@ -254,17 +237,17 @@ public class AppointmentMailTests
             pdc.SubmitChanges();
 
             Assert.Equal("Email sent..", owner.Call("sharepetphotos", new { petid = pet.id.ToString(), profid = professional.ToString() }));
-            string photosMail = Mails("share-vet@example.com").Single(m => m.Contains("Sharing pet photos"));
+            string photosMail = Seed.Mails("share-vet@example.com").Single(m => m.Contains("Sharing pet photos"));
             Assert.Contains("Dear Pat share-vet@example.com", photosMail);
             Assert.All(photos, p => Assert.Contains("attachmenthandler.ashx?id=" + p.id + "' alt='" + p.filename, photosMail));
 
-            Assert.Equal("Email sent..", owner.Call("sharerecords", new { items = Json(new { petid = pet.id, profid = professional, records = new { a = record.id.ToString() } }) }));
-            string recordsMail = Mails("share-vet@example.com").Single(m => m.Contains("Sharing pet documents"));
+            Assert.Equal("Email sent..", owner.Call("sharerecords", new { items = Seed.Json(new { petid = pet.id, profid = professional, records = new { a = record.id.ToString() } }) }));
+            string recordsMail = Seed.Mails("share-vet@example.com").Single(m => m.Contains("Sharing pet documents"));
             Assert.Contains("vaccines.pdf", recordsMail);
             Assert.Contains("Ann Lee has shared the following documents", recordsMail);
         }
-        Assert.Equal("Email sent..", owner.Call("sendemail", new { items = Json(new { emailmessage = "Is Tom due?", ddl_reciever = "front-desk@example.com", txt_subject = "Question" }) }));
-        string message = Mails("front-desk@example.com").Single();
+        Assert.Equal("Email sent..", owner.Call("sendemail", new { items = Seed.Json(new { emailmessage = "Is Tom due?", ddl_reciever = "front-desk@example.com", txt_subject = "Question" }) }));
+        string message = Seed.Mails("front-desk@example.com").Single();
         Assert.Contains("Is Tom due?", message);
         Assert.Contains("Ann Lee (email: share@example.com", message);
     }
