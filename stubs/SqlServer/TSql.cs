@@ -193,6 +193,18 @@ public class TSql
         return null;
     }
 
+    /// <summary>The index of the first comma outside parentheses from i on, or end.</summary>
+    int NextComma(int i, int end)
+    {
+        for (int depth = 0; i < end; i++)
+        {
+            if (t[i].Text == "(") depth++;
+            else if (t[i].Text == ")") depth--;
+            else if (t[i].Text == "," && depth == 0) break;
+        }
+        return i;
+    }
+
     /// <summary>CONVERT(type, x) and CAST(x AS type) in SQLite's terms; dates stay text of one form.</summary>
     void Conversions()
     {
@@ -206,22 +218,9 @@ public class TSql
             string type, value;
             if (convert)
             {
-                int comma = open + 1, depth = 0;
-                for (; comma < close; comma++)
-                {
-                    if (t[comma].Text == "(") depth++;
-                    else if (t[comma].Text == ")") depth--;
-                    else if (t[comma].Text == "," && depth == 0) break;
-                }
+                int comma = NextComma(open + 1, close);
                 type = Join(open + 1, comma).Trim();
-                int end = comma + 1, d2 = 0;
-                for (; end < close; end++)
-                {
-                    if (t[end].Text == "(") d2++;
-                    else if (t[end].Text == ")") d2--;
-                    else if (t[end].Text == "," && d2 == 0) break;
-                }
-                value = Join(comma + 1, end);
+                value = Join(comma + 1, NextComma(comma + 1, close));
             }
             else
             {
