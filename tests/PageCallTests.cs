@@ -59,6 +59,7 @@ public class PageCallTests
             var booked = pdc.Appointments.Where(a => a.accountid == owner).OrderBy(a => a.start).ToList();
             Assert.Equal(new bool?[] { true, false }, booked.Select(a => a.newclient));
             Assert.All(booked, a => Assert.True(a.active));
+            Assert.Equal(1, pdc.ProfessionalsClients.Count(c => c.professionalid == professional && c.accountid == owner));
         }
         Assert.Equal(2, service.GetAppointments(owner).Length);
     }
