@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
 using System.Web.Script.Serialization;
 using Xunit;
 
@@ -154,6 +157,32 @@ public class UserProfileTests
             Assert.False(pdc.Photos.Any(p => p.id == linkedPhoto || p.id == loosePhoto));
             Assert.False(pdc.Records.Any(r => r.id == linkedRecord || r.id == looseRecord));
             Assert.False(pdc.PetPhotos.Any(p => p.photoid == linkedPhoto));
+        }
+    }
+
+    [Fact]
+    public void SharedLinksAnswerTheStoredFiles()
+    {
+        int owner;
+        var browser = Owner.LoggedIn("links@example.com", out owner);
+        int professional = Seed.Professional("links-vet@example.com", Seed.Category("Links"), 40, -89);
+        int photo = Photo("rex.png"), record = Record("shots.pdf");
+        browser.Call("updatepetinformation", PetForm("", "Rex", PetType(), new[] { photo }, new[] { record }));
+        int pet;
+        using (var pdc = new PetDataContext()) pet = pdc.Pets.Single(p => p.userid == owner).id;
+        Assert.Equal("Email sent..", browser.Call("sharepetphotos", new { petid = pet.ToString(), profid = professional.ToString() }));
+        Assert.Equal("Email sent..", browser.Call("sharerecords", new { items = Seed.Json(new { petid = pet, profid = professional, records = new { a = record.ToString() } }) }));
+        using (var client = new HttpClient())
+        {
+            foreach (var shared in new[] { Tuple.Create("Sharing pet photos", "image/png", "rex.png", new byte[] { 1, 2, 3 }), Tuple.Create("Sharing pet documents", "application/pdf", "shots.pdf", new byte[] { 4, 5 }) })
+            {
+                string link = Regex.Match(Seed.Mails("links-vet@example.com").Single(m => m.Contains(shared.Item1)), @"http://[^']+attachmenthandler\.ashx[^']+").Value;
+                var response = client.GetAsync(link).Result;
+                Assert.Equal(shared.Item2, response.Content.Headers.ContentType.MediaType);
+                Assert.Equal(shared.Item3, response.Content.Headers.ContentDisposition.FileName.Trim('"'));
+                Assert.Equal(shared.Item4, response.Content.ReadAsByteArrayAsync().Result);
+            }
+            Assert.Equal(HttpStatusCode.NotFound, client.GetAsync(Site.Url + "attachmenthandler.ashx?id=" + (record + 1) + "&type=record").Result.StatusCode);
         }
     }
 }
