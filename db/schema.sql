@@ -200,7 +200,7 @@ CREATE TABLE [dbo].[Records] (
     [id] INT IDENTITY(1,1) PRIMARY KEY,
     [filename] VARCHAR(50) NOT NULL,
     [mimetype] VARCHAR(250) NOT NULL,
-    [fileblob] BINARY(250)
+    [fileblob] VARBINARY(MAX)
 );
 
 CREATE TABLE [dbo].[Types] (

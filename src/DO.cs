@@ -157,7 +157,7 @@ public partial class Account : INotifyPropertyChanging, INotifyPropertyChanged
 	}
 	
 	[Column(Storage="_password", DbType="NVarChar(50) NOT NULL", CanBeNull=false)]
-    [DataMember(Order = 3)]
+    [IgnoreDataMember]
     public string password
 	{
 		get

@@ -135,13 +135,25 @@ public class PetService : IPetService
 
     public String HashString(String Value)
     {
-        var x = new MD5CryptoServiceProvider();
+        var x = new HMACSHA256(Encoding.UTF8.GetBytes(ConfigurationManager.AppSettings["ActivationKey"]));
         byte[] data = System.Text.Encoding.ASCII.GetBytes(Value);
         data = x.ComputeHash(data);
         String ret = "";
         for (int i = 0; i < data.Length; i++)
             ret += data[i].ToString("x2").ToLower();
         return ret;
+    }
+
+    /// <summary>
+    /// The stored form of a password: a random salt (16 base64 characters) and its PBKDF2 hash (32). Given the stored
+    /// value, it hashes with that value's salt, so a password matches when the result equals the stored value.
+    /// </summary>
+    public static string HashPassword(string password, string stored = null)
+    {
+        byte[] salt = new byte[12];
+        if (stored != null && stored.Length == 48) salt = Convert.FromBase64String(stored.Substring(0, 16));
+        else new RNGCryptoServiceProvider().GetBytes(salt);
+        return Convert.ToBase64String(salt) + Convert.ToBase64String(new Rfc2898DeriveBytes(password, salt, 10000).GetBytes(24));
     }
 
     public LoginCreateResult CreateLogin(string email, string password, string firstname, string lastname, string phone, bool isprovider)
@@ -164,7 +176,7 @@ public class PetService : IPetService
 
                 Account a = new Account();
                 a.email = email;
-                a.password = password;
+                a.password = HashPassword(password);
                 a.firstname = firstname;
                 a.lastname = lastname;
                 a.phone = phone;
@@ -212,7 +224,7 @@ public class PetService : IPetService
                 }
                 catch (Exception ex)
                 {
-
+                    userprofileservice.Sendemailwithexception(ex);
                 }
 
                 result.success = true;
@@ -230,7 +242,7 @@ public class PetService : IPetService
         LoginCreateResult result = new LoginCreateResult();
         using (PetDataContext pdc = new PetDataContext())
         {
-        Account a  = pdc.Accounts.FirstOrDefault(u => u.email == email && u.password == password);
+        Account a  = pdc.Accounts.Where(u => u.email == email).AsEnumerable().FirstOrDefault(u => u.password == HashPassword(password, u.password));
 
         if (a != null)
         {
@@ -833,8 +845,9 @@ public class PetService : IPetService
         {
             Professional prof = pdc.Professionals.Where(o => o.id == professionalid).First();
             if (imagebinary != null){
-            Image img = Image.FromStream(new MemoryStream(imagebinary));
-            prof.image = ImageHelper.BitmapToBlob(ImageHelper.ResizeBitmapDontEnlarge(img, 300, 300));
+            using (Image img = Image.FromStream(new MemoryStream(imagebinary)))
+            using (Bitmap resized = ImageHelper.ResizeBitmapDontEnlarge(img, 300, 300))
+                prof.image = ImageHelper.BitmapToBlob(resized);
             }
             else
             {
@@ -842,6 +855,12 @@ public class PetService : IPetService
             }
             pdc.SubmitChanges();
         }
+    }
+
+    // True for the extensions of the image formats (".png", ".JPG", ...), so an upload is saved only under an image's name.
+    private static bool IsImageExtension(string extension)
+    {
+        return System.Drawing.Imaging.ImageCodecInfo.GetImageDecoders().Any(c => (c.FilenameExtension + ";").ToLower().Contains("*" + extension.ToLower() + ";"));
     }
 
     public List<string> AddProfessionalImage(int professionalid, HttpPostedFile file, byte[] imagebinary)
@@ -884,7 +903,7 @@ public class PetService : IPetService
                     filenamecnt++;
                 }
 
-                if (file.ContentType.ToLower().IndexOf("image/") != -1)
+                if (file.ContentType.ToLower().IndexOf("image/") != -1 && IsImageExtension(filename_noext))
                 {
                     largeimg.Save(path + Path.GetFileName(filename));
                     thumbimg.Save(path + Path.GetFileName(smallfilename));
@@ -928,7 +947,7 @@ public class PetService : IPetService
                     filenamecnt++;
                 }
 
-                if (file.ContentType.ToLower().IndexOf("image/") != -1)
+                if (file.ContentType.ToLower().IndexOf("image/") != -1 && IsImageExtension(filename_noext))
                 {
                     img.Save(path + Path.GetFileName(filename));
 
@@ -982,7 +1001,7 @@ public class PetService : IPetService
                 }
 
 
-                if (file.ContentType.ToLower().IndexOf("image/") != -1)
+                if (file.ContentType.ToLower().IndexOf("image/") != -1 && IsImageExtension(filename_noext))
                 {
                     largeimg.Save(path + Path.GetFileName(filename));
                     thumbimg.Save(path + Path.GetFileName(smallfilename));
@@ -1049,17 +1068,21 @@ public class PetService : IPetService
             {
                 if (getSmallImage)
                 {
-                    System.Drawing.Bitmap image_bitmap = new System.Drawing.Bitmap(new ImageHelper().ImageFromFile(context.Server.MapPath("~/" + ConfigurationManager.AppSettings["PracticeImageFolder"] + prac.imageURL)));
-
-                    Binary smallImage = ImageHelper.BitmapToBlob(ImageHelper.ResizeBitmap(image_bitmap, 100, 100));
-                    return smallImage.ToArray();
+                    using (System.Drawing.Image image_file = new ImageHelper().ImageFromFile(context.Server.MapPath("~/" + ConfigurationManager.AppSettings["PracticeImageFolder"] + prac.imageURL)))
+                    using (System.Drawing.Bitmap image_bitmap = new System.Drawing.Bitmap(image_file))
+                    {
+                        Binary smallImage = ImageHelper.BitmapToBlob(ImageHelper.ResizeBitmap(image_bitmap, 100, 100));
+                        return smallImage.ToArray();
+                    }
                 }
                 else
                 {
-                    System.Drawing.Bitmap image_bitmap = new System.Drawing.Bitmap(new ImageHelper().ImageFromFile(context.Server.MapPath("~/" + ConfigurationManager.AppSettings["PracticeImageFolder"] + prac.imageURL)));
-
-                    Binary image_temp_binary = ImageHelper.BitmapToBlob(image_bitmap);
-                    return image_temp_binary.ToArray();
+                    using (System.Drawing.Image image_file = new ImageHelper().ImageFromFile(context.Server.MapPath("~/" + ConfigurationManager.AppSettings["PracticeImageFolder"] + prac.imageURL)))
+                    using (System.Drawing.Bitmap image_bitmap = new System.Drawing.Bitmap(image_file))
+                    {
+                        Binary image_temp_binary = ImageHelper.BitmapToBlob(image_bitmap);
+                        return image_temp_binary.ToArray();
+                    }
                 }
             }
 

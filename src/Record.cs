@@ -106,7 +106,7 @@ public class Record : INotifyPropertyChanging, INotifyPropertyChanged
 	/// optimistic concurrency comparison, so its value is not checked against the database on
 	/// update or delete.
 	/// </summary>
-	[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_fileblob", DbType="Binary(250)", UpdateCheck=UpdateCheck.Never)]
+	[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_fileblob", DbType="VarBinary(MAX)", UpdateCheck=UpdateCheck.Never)]
     [DataMember(Order = 4)]
 	public System.Data.Linq.Binary fileblob
 	{

@@ -41,8 +41,8 @@ public partial class userprofileservice : System.Web.Services.WebService {
                 a.notifyemail = receiveddata["emailCheckBox"];
                 a.notifysms = receiveddata["smsTextCheckBox"];
 
-                if (receiveddata["oldPassTxt"] != "" && (receiveddata["oldPassTxt"] == a.password && receiveddata["newPassTxt"].Trim() != "")) {
-                    a.password = receiveddata["newPassTxt"].Trim();
+                if (receiveddata["oldPassTxt"] != "" && (PetService.HashPassword(receiveddata["oldPassTxt"], a.password) == a.password && receiveddata["newPassTxt"].Trim() != "")) {
+                    a.password = PetService.HashPassword(receiveddata["newPassTxt"].Trim());
                 }
 
                 db.SubmitChanges();

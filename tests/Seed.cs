@@ -19,7 +19,7 @@ public static class Seed
     {
         using (var pdc = new PetDataContext())
         {
-            var account = new Account { email = email, password = "secret", firstname = "Ann", lastname = "Lee", phone = "555-0100",
+            var account = new Account { email = email, password = PetService.HashPassword("secret"), firstname = "Ann", lastname = "Lee", phone = "555-0100",
                 provider = provider, activated = activated, name = "Practice of " + email, street = "1 Main St", city = "Springfield", state = "IL", zip = "62701" };
             pdc.Accounts.InsertOnSubmit(account);
             pdc.SubmitChanges();

@@ -124,6 +124,7 @@ public class ServiceTests
             {
                 pdc.Accounts.Single(a => a.id == id).activated = true;
                 pdc.SubmitChanges();
+                Assert.NotEqual(person.password, pdc.Accounts.Single(a => a.id == id).password);
             }
             Assert.Equal("The account does not exist!", Site.Post(client, "PetService.svc/Login", new { person.email, password = "wrong" })["LoginResult"]["errormsg"]);
             var login = Site.Post(client, "PetService.svc/Login", new { person.email, person.password })["LoginResult"];

@@ -44,6 +44,9 @@ public class SitePageTests
 
         Assert.Equal("none", Upload("professional", professional, "notes" + professional + ".png", "text/plain", picture));
         Assert.False(File.Exists(Path.Combine(Folder("professionals"), "notes" + professional + ".png")));
+        foreach (var action in new[] { "professional", "happy", "cover" })
+            Assert.Equal("none", Upload(action, professional, "page" + professional + ".aspx", "image/png", picture));
+        Assert.Empty(Directory.GetFiles(Path.Combine(Site.Root, "src/images"), "*.aspx", SearchOption.AllDirectories));
     }
 
     static byte[] Practice(string action, int id, bool small = false, byte[] body = null)

@@ -23,6 +23,7 @@ public class UserProfileTests
         Assert.All(mails, m => Assert.Contains("Hello Mira,", m));
         string link = mails.Select(m => System.Text.RegularExpressions.Regex.Match(m, @"activate\.aspx\?id=\d+&(amp;)?hash=[0-9a-f]+").Value).Single(l => l != "").Replace("&amp;", "&");
         Assert.Equal("activate.aspx?id=" + id + "&hash=" + new PetService().HashString(id + "_MelneRia"), link);
+        Assert.DoesNotContain(string.Concat(System.Security.Cryptography.MD5.Create().ComputeHash(System.Text.Encoding.ASCII.GetBytes(id + "_MelneRia")).Select(b => b.ToString("x2"))), link);
 
         Assert.Contains("not valid", browser.Get("activate.aspx?id=" + id + "&hash=0123"));
         Assert.Equal("The account is not activated!", browser.Login("mira@example.com", "pw1")["errormsg"]);
@@ -62,12 +63,15 @@ public class UserProfileTests
         using (var pdc = new PetDataContext())
         {
             var account = pdc.Accounts.Single(a => a.id == id);
-            Assert.Equal(new object[] { "Ivy", "North", "profile@example.com", "555-0222", true, false, "secret" },
-                new object[] { account.firstname, account.lastname, account.email, account.phone, account.notifyemail, account.notifysms, account.password });
+            Assert.Equal(new object[] { "Ivy", "North", "profile@example.com", "555-0222", true, false },
+                new object[] { account.firstname, account.lastname, account.email, account.phone, account.notifyemail, account.notifysms });
         }
+        Assert.True(new Browser().Login("profile@example.com", "secret")["success"]);
         browser.Call("updateownerprofile", new { items = Seed.Json(new { firstnameTxt = "", lastnameTxt = "", emailTxt = "", phoneTxt = "", emailCheckBox = true, smsTextCheckBox = false, oldPassTxt = "secret", newPassTxt = "changed" }) });
         using (var pdc = new PetDataContext())
-            Assert.Equal("changed", pdc.Accounts.Single(a => a.id == id).password);
+            Assert.NotEqual("changed", pdc.Accounts.Single(a => a.id == id).password);
+        Assert.False(new Browser().Login("profile@example.com", "secret")["success"]);
+        Assert.True(new Browser().Login("profile@example.com", "changed")["success"]);
     }
 
     static int Photo(string name)
