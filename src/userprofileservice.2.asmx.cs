@@ -20,7 +20,7 @@ public partial class userprofileservice : System.Web.Services.WebService
         {
             using (PetDataContext _dc = new PetDataContext())
             {
-                PetRecord _r = _dc.PetRecords.Where(p => p.recordid == _recordid).First();
+                PetRecord _r = _dc.PetRecords.Where(p => p.recordid == _recordid && p.Pet.userid == int.Parse(Session["petlog"].ToString())).First();
                 _dc.PetRecords.DeleteOnSubmit(_r);
                 Record _rec = _dc.Records.Where(p => p.id == _recordid).First();
                 _dc.Records.DeleteOnSubmit(_rec);
@@ -38,6 +38,10 @@ public partial class userprofileservice : System.Web.Services.WebService
     public string deleteclientpetrecord(string recordid)
     {
         int _recordid = Int32.Parse(recordid);
+        if (Session["petlog"] == null)
+        {
+            return "Please login first";
+        }
         try
         {
             using (PetDataContext _dc = new PetDataContext())
@@ -51,7 +55,8 @@ public partial class userprofileservice : System.Web.Services.WebService
                 catch (Exception)
                 {
                 }
-                Record _rec = _dc.Records.Where(p => p.id == _recordid).First();
+                // A record that is linked to a pet is deleted only for the pet's owner.
+                Record _rec = _dc.Records.Where(p => p.id == _recordid && p.PetRecords.All(pr => pr.Pet.userid == int.Parse(Session["petlog"].ToString()))).First();
                 _dc.Records.DeleteOnSubmit(_rec);
                 _dc.SubmitChanges();
             }
@@ -75,7 +80,7 @@ public partial class userprofileservice : System.Web.Services.WebService
         {
             using (PetDataContext _dc1 = new PetDataContext())
             {
-                Appointment appointment1 = _dc1.Appointments.Where(a => a.id == _appid).First();
+                Appointment appointment1 = _dc1.Appointments.Where(a => a.id == _appid && a.accountid == int.Parse(Session["petlog"].ToString())).First();
                 appointment1.active = false;
 
                 _dc1.SubmitChanges();
@@ -105,7 +110,7 @@ public partial class userprofileservice : System.Web.Services.WebService
                 _prof.RatingRecommend = Int32.Parse(ratingrecommend);
                 _prof.RatingWaitTime = Int32.Parse(ratingwaittime);
                 _prof.comment = comment;
-                _prof.appointmentid = _appid;
+                _prof.appointmentid = _dc1.Appointments.Where(a => a.id == _appid && a.accountid == int.Parse(Session["petlog"].ToString())).First().id;
                 _prof.useUserName = Boolean.Parse(usemyname);
                 _prof.occurred = DateTime.Now;
 
@@ -133,14 +138,22 @@ public partial class userprofileservice : System.Web.Services.WebService
         dynamic d = serializer.Deserialize<object>(items);
         PetDataContext _dc1 = new PetDataContext();
         Account _a = _dc1.Accounts.Where(ac => ac.id == int.Parse(Session["petlog"].ToString())).First();
+        string reciever = d["ddl_reciever"].ToString();
+        bool toProfessional = _dc1.Professionals.Any(p => p.email == reciever);
+        _dc1.Dispose();
 
         SmtpClient client = new SmtpClient();
         MailAddress from = new MailAddress("info@vetbooking.example", "VetBooking");
 
-        string _message = _a.firstname + " " + _a.lastname + " (email: " + _a.email + ", phone: " + _a.phone + ")<br/>Message: <p>" + d["emailmessage"].ToString() + "</p>";
+        string _message = HttpUtility.HtmlEncode(_a.firstname + " " + _a.lastname + " (email: " + _a.email + ", phone: " + _a.phone + ")") + "<br/>Message: <p>" + HttpUtility.HtmlEncode(d["emailmessage"].ToString()) + "</p>";
 
         try
         {
+            // Messages go to the site's professionals only.
+            if (!toProfessional)
+            {
+                return "Error : The receiver is not a professional.";
+            }
             MailAddress to = new MailAddress(d["ddl_reciever"].ToString());
             MailMessage message = new MailMessage(from, to);
             //Bcc - admin email
@@ -151,8 +164,9 @@ public partial class userprofileservice : System.Web.Services.WebService
             message.Body = _message;
             client.Send(message);
         }
-        catch (Exception)
+        catch (Exception e)
         {
+            return "Error : " + e.Message;
         }
 
         return "Email sent..";
@@ -173,7 +187,7 @@ public partial class userprofileservice : System.Web.Services.WebService
             {
                 Account account = _dc.Accounts.Where(ac => ac.id == int.Parse(Session["petlog"].ToString())).First();
                 Professional professional = _dc.Professionals.Where(p => p.id == _profid).First();
-                Pet pet = _dc.Pets.Where(p => p.id == _petid).First();
+                Pet pet = _dc.Pets.Where(p => p.id == _petid && p.userid == account.id).First();
 
                 string photosList = "";
                 photosList += "<ul>";

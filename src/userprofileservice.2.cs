@@ -16,6 +16,9 @@ public partial class userprofileservice : System.Web.Services.WebService {
     public string getpetinformation(string petid)
     {
         string obj = string.Empty;
+        if (Session["petlog"] == null)
+            return "Please login first";
+
         JavaScriptSerializer jsonSer = new JavaScriptSerializer();
         using (PetDataContext petdb = new PetDataContext())
         {
@@ -26,7 +29,7 @@ public partial class userprofileservice : System.Web.Services.WebService {
 
             int _petid = int.Parse(petid);
 
-            var pets = petdb.Pets.Where(p => p.id == _petid).Select(p => new
+            var pets = petdb.Pets.Where(p => p.id == _petid && p.userid == int.Parse(Session["petlog"].ToString())).Select(p => new
                     {
                         p.id,
                         p.petname,
@@ -94,7 +97,7 @@ public partial class userprofileservice : System.Web.Services.WebService {
         {
             using (PetDataContext petdb = new PetDataContext())
             {
-                PetPhoto _photo = petdb.PetPhotos.Where(p => p.photoid == _photoid).First();
+                PetPhoto _photo = petdb.PetPhotos.Where(p => p.photoid == _photoid && p.Pet.userid == int.Parse(Session["petlog"].ToString())).First();
                 petdb.PetPhotos.DeleteOnSubmit(_photo);
                 Photo _pho = petdb.Photos.Where(p => p.id == _photoid).First();
                 petdb.Photos.DeleteOnSubmit(_pho);
@@ -113,6 +116,10 @@ public partial class userprofileservice : System.Web.Services.WebService {
     public string deleteclientpetphoto(string photoid)
     {
         int _photoid = int.Parse(photoid);
+        if (Session["petlog"] == null)
+        {
+            return "Please login first";
+        }
         try
         {
             using (PetDataContext petdb = new PetDataContext())
@@ -125,7 +132,8 @@ public partial class userprofileservice : System.Web.Services.WebService {
                 catch (Exception)
                 {
                 }
-                Photo _pho = petdb.Photos.Where(p => p.id == _photoid).First();
+                // A photo that is linked to a pet is deleted only for the pet's owner.
+                Photo _pho = petdb.Photos.Where(p => p.id == _photoid && p.PetPhotos.All(pp => pp.Pet.userid == int.Parse(Session["petlog"].ToString()))).First();
                 petdb.Photos.DeleteOnSubmit(_pho);
                 petdb.SubmitChanges();
             }

@@ -176,8 +176,8 @@ MailAddress admin = new MailAddress(System.Configuration.ConfigurationManager.Ap
                 msg.Body = msgbody;
 msg.Bcc.Add(admin);
                 msg.Bcc.Add(developer);
-                // Each send has its own empty catch, so a failed customer email does not stop the
-                // professional email from being built and sent.
+                // Each send has its own catch, which reports a failure to the developer, so a failed
+                // customer email does not stop the professional email from being built and sent.
                 try{
                     // A null notifyemail is treated like false: the customer gets nothing, and the
                     // admin and developer Bcc copies are skipped too.
@@ -187,7 +187,7 @@ msg.Bcc.Add(admin);
                     smtpClient.Send(msg);
                 }
                     }
-                        }catch{}
+                        }catch (Exception e) { Sendemailwithexception(e); }
                     //to professional
 
               string professoinatmsg= System.IO.File.ReadAllText(System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath + "\\emails\\appointment_template.html");
@@ -211,11 +211,11 @@ msg.Bcc.Add(admin);
                 professoinatmsg = professoinatmsg.Replace("{pettemperament}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.PetTemperament));
                 professoinatmsg = professoinatmsg.Replace("{petdob}", avt.BookedAppointments[0].Appointment.PetDoB.ToString());
                 professoinatmsg = professoinatmsg.Replace("{spinstructions}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.specialInstruction));
-                // newclient.Value throws when the flag is null, which aborts the professional
-                // email even though the customer email may already have gone out.
-                professoinatmsg = professoinatmsg.Replace("{isnewclient}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.Account.firstname + " " + avt.BookedAppointments[0].Appointment.Account.lastname+ (avt.BookedAppointments[0].Appointment.newclient.Value ? " is a new customer.":" is an existing customer.")));
+                // A booking whose new-client flag is not set reads as an existing customer.
+                professoinatmsg = professoinatmsg.Replace("{isnewclient}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.Account.firstname + " " + avt.BookedAppointments[0].Appointment.Account.lastname+ (avt.BookedAppointments[0].Appointment.newclient == true ? " is a new customer.":" is an existing customer.")));
                 professoinatmsg = professoinatmsg.Replace("{refno}", appid +"-"+ avt.BookedAppointments[0].Appointment.id);
                 to = new MailAddress(avt.Professional.Account.email);
+                msg.Dispose();
                 msg = new MailMessage(from, to);
                 msg.Subject = "New appointment at petvisits.example";
                 msg.IsBodyHtml = true;
@@ -232,7 +232,9 @@ msg.Bcc.Add(admin);
                             smtpClient.Send(msg);
                         }
                         }
-                    }catch{}
+                    }catch (Exception e) { Sendemailwithexception(e); }
+                msg.Dispose();
+                smtpClient.Dispose();
 
             }
 

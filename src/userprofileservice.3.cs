@@ -45,11 +45,11 @@ public partial class userprofileservice : System.Web.Services.WebService
                     {
                         int __recordid = int.Parse(i.Value.ToString());
                         if ((from pr in _ctx.PetRecords
-                             where pr.recordid == __recordid
+                             where pr.recordid == __recordid && pr.Pet.userid == _acc.id
                              select pr).Count() > 0)
                         {
                             PetRecord _pr = (from pr in _ctx.PetRecords
-                                             where pr.recordid == __recordid
+                                             where pr.recordid == __recordid && pr.Pet.userid == _acc.id
                                              select pr).First();
                             files += "<li> <a href='" + Context.Request.Url.AbsoluteUri.Replace(Context.Request.Url.AbsolutePath, string.Empty) + "/attachmenthandler.ashx?id=" + _pr.recordid + "&type=record' > " + _pr.Record.filename + " </a>  </li>";
                         }
@@ -69,6 +69,8 @@ public partial class userprofileservice : System.Web.Services.WebService
                 newMessage.IsBodyHtml = true;
                 newMessage.Body = msgbody;
                 client.Send(newMessage);
+                newMessage.Dispose();
+                client.Dispose();
                 
             }
         }
@@ -118,12 +120,13 @@ public partial class userprofileservice : System.Web.Services.WebService
         {
             _ctx.DeferredLoadingEnabled = false;
             int _id = int.Parse(id);
+            int _userid = int.Parse(Session["petlog"].ToString());
             if ((from p in _ctx.Pets
-                 where p.id == _id
+                 where p.id == _id && p.userid == _userid
                  select p).Count() > 0)
             {
                 _tr = (from p in _ctx.Pets
-                       where p.id == _id
+                       where p.id == _id && p.userid == _userid
                        select p).First();
             }
         }

@@ -46,7 +46,10 @@ public class UserProfileTests
             Tuple.Create("sendprofreview", (object)new { appid = "1", comment = "", ratingrecommend = "5", ratingwaittime = "5", usemyname = "true" }),
             Tuple.Create("sendemail", (object)new { items = "{}" }),
             Tuple.Create("sharepetphotos", (object)new { petid = "1", profid = "1" }),
-            Tuple.Create("sharerecords", (object)new { items = "{}" }) })
+            Tuple.Create("sharerecords", (object)new { items = "{}" }),
+            Tuple.Create("getpetinformation", (object)new { petid = "1" }),
+            Tuple.Create("deleteclientpetphoto", (object)new { photoid = "1" }),
+            Tuple.Create("deleteclientpetrecord", (object)new { recordid = "1" }) })
             Assert.Equal("Please login first", browser.Call(call.Item1, call.Item2));
         Assert.Null(browser.Call("getpets", new { }));
         Assert.Null(browser.Call("getpetbyid", new { id = "1" }));
@@ -142,6 +145,10 @@ public class UserProfileTests
         Assert.Equal(pet, first[0]["id"]);
         Assert.Equal("Rexy", browser.Call("getpets", new { })[0]["petname"]);
         Assert.Equal("shy", browser.Call("getpetbyid", new { id = pet.ToString() })["note"]);
+        int strangerId;
+        var stranger = Owner.LoggedIn("pets-stranger@example.com", out strangerId);
+        Assert.Null(stranger.Call("getpetbyid", new { id = pet.ToString() }));
+        Assert.Equal("[]", stranger.Call("getpetinformation", new { petid = pet.ToString() }));
     }
 
     [Fact]
@@ -151,6 +158,14 @@ public class UserProfileTests
         var browser = Owner.LoggedIn("delete-photos@example.com", out owner);
         int type = PetType(), linkedPhoto = Photo("a.png"), loosePhoto = Photo("b.png"), linkedRecord = Record("a.pdf"), looseRecord = Record("b.pdf");
         browser.Call("updatepetinformation", PetForm("", "Tom", type, new[] { linkedPhoto }, new[] { linkedRecord }));
+        int strangerId;
+        var stranger = Owner.LoggedIn("delete-stranger@example.com", out strangerId);
+        foreach (var call in new[] {
+            Tuple.Create("deletephoto", (object)new { photoid = linkedPhoto.ToString() }),
+            Tuple.Create("deleteclientpetphoto", (object)new { photoid = linkedPhoto.ToString() }),
+            Tuple.Create("deleterecord", (object)new { recordid = linkedRecord.ToString() }),
+            Tuple.Create("deleteclientpetrecord", (object)new { recordid = linkedRecord.ToString() }) })
+            Assert.StartsWith("Error", stranger.Call(call.Item1, call.Item2));
         Assert.Equal("Photo deleted", browser.Call("deletephoto", new { photoid = linkedPhoto.ToString() }));
         Assert.StartsWith("Error : ", browser.Call("deletephoto", new { photoid = loosePhoto.ToString() }));
         Assert.Equal("Photo deleted", browser.Call("deleteclientpetphoto", new { photoid = loosePhoto.ToString() }));
@@ -219,6 +234,11 @@ public class AppointmentMailTests
         var owner = Owner.LoggedIn("cancel@example.com", out ownerId);
         int appointment = Booked("cancel", owner, ownerId, out slot, out professional);
         Assert.Single(Site.Get("GetAppointments?loginid=" + ownerId));
+        int strangerId;
+        var stranger = Owner.LoggedIn("cancel-stranger@example.com", out strangerId);
+        Assert.StartsWith("Error", stranger.Call("cancelappointment", new { appid = appointment.ToString() }));
+        Assert.StartsWith("Error", stranger.Call("sendprofreview", new { appid = appointment.ToString(), comment = "Rude", ratingrecommend = "1", ratingwaittime = "1", usemyname = "true" }));
+        Assert.Single(Site.Get("GetAppointments?loginid=" + ownerId));
         Assert.Equal("Appointment Canceled.", owner.Call("cancelappointment", new { appid = appointment.ToString() }));
         Assert.Empty(Site.Get("GetAppointments?loginid=" + ownerId));
         Assert.Equal("Review submitted.", owner.Call("sendprofreview", new { appid = appointment.ToString(), comment = "Kind staff", ratingrecommend = "5", ratingwaittime = "4", usemyname = "true" }));
@@ -243,6 +263,13 @@ public class AppointmentMailTests
         Assert.Contains("Ann Lee is a new customer.", toProfessional);
         Assert.Contains("confirm@example.com", toProfessional);
         Assert.DoesNotContain("{", toOwner + toProfessional);
+        using (var pdc = new PetDataContext())
+        {
+            pdc.Appointments.Single(a => a.id == appointment).newclient = null;
+            pdc.SubmitChanges();
+        }
+        owner.Get("testpages/confirmations.aspx?slot=" + slot);
+        Assert.Contains(Seed.Mails("confirm-vet@example.com"), m => m.Contains("Ann Lee is an existing customer."));
     }
 
     [Fact]
@@ -267,21 +294,32 @@ public class AppointmentMailTests
             pdc.SubmitChanges();
             pdc.PetPhotos.InsertAllOnSubmit(photos.Select(p => new PetPhoto { petid = pet.id, photoid = p.id }));
             pdc.PetRecords.InsertOnSubmit(new PetRecord { petid = pet.id, recordid = record.id });
+            var strangerPet = new Pet { petname = "Max", pettypeid = type, gender = "M", userid = Seed.Account("share-stranger@example.com").id };
+            var strangerRecord = new Record { filename = "private.pdf", mimetype = "application/pdf", fileblob = new byte[] { 4 } };
+            pdc.Pets.InsertOnSubmit(strangerPet);
+            pdc.Records.InsertOnSubmit(strangerRecord);
+            pdc.SubmitChanges();
+            pdc.PetRecords.InsertOnSubmit(new PetRecord { petid = strangerPet.id, recordid = strangerRecord.id });
             pdc.SubmitChanges();
 
             Assert.Equal("Email sent..", owner.Call("sharepetphotos", new { petid = pet.id.ToString(), profid = professional.ToString() }));
             string photosMail = Seed.Mails("share-vet@example.com").Single(m => m.Contains("Sharing pet photos"));
             Assert.Contains("Dear Pat share-vet@example.com", photosMail);
             Assert.All(photos, p => Assert.Contains("attachmenthandler.ashx?id=" + p.id + "' alt='" + p.filename, photosMail));
+            Assert.StartsWith("Error", owner.Call("sharepetphotos", new { petid = strangerPet.id.ToString(), profid = professional.ToString() }));
+            Assert.Single(Seed.Mails("share-vet@example.com"), m => m.Contains("Sharing pet photos"));
 
-            Assert.Equal("Email sent..", owner.Call("sharerecords", new { items = Seed.Json(new { petid = pet.id, profid = professional, records = new { a = record.id.ToString() } }) }));
+            Assert.Equal("Email sent..", owner.Call("sharerecords", new { items = Seed.Json(new { petid = pet.id, profid = professional, records = new { a = record.id.ToString(), b = strangerRecord.id.ToString() } }) }));
             string recordsMail = Seed.Mails("share-vet@example.com").Single(m => m.Contains("Sharing pet documents"));
             Assert.Contains("vaccines.pdf", recordsMail);
             Assert.Contains("Ann Lee has shared the following documents", recordsMail);
+            Assert.DoesNotContain("private.pdf", recordsMail);
         }
-        Assert.Equal("Email sent..", owner.Call("sendemail", new { items = Seed.Json(new { emailmessage = "Is Tom due?", ddl_reciever = "front-desk@example.com", txt_subject = "Question" }) }));
-        string message = Seed.Mails("front-desk@example.com").Single();
-        Assert.Contains("Is Tom due?", message);
+        Assert.StartsWith("Error", owner.Call("sendemail", new { items = Seed.Json(new { emailmessage = "Hello", ddl_reciever = "front-desk@example.com", txt_subject = "Question" }) }));
+        Assert.Empty(Seed.Mails("front-desk@example.com"));
+        Assert.Equal("Email sent..", owner.Call("sendemail", new { items = Seed.Json(new { emailmessage = "Is <b>Tom</b> due?", ddl_reciever = "share-vet@example.com", txt_subject = "Question" }) }));
+        string message = Seed.Mails("share-vet@example.com").Single(m => m.Contains("Subject: Question"));
+        Assert.Contains("Is &lt;b&gt;Tom&lt;/b&gt; due?", message);
         Assert.Contains("Ann Lee (email: share@example.com", message);
     }
 }
