@@ -3,6 +3,7 @@ using System.Net;
 using System.Web.Script.Serialization;
 using System.Data.SqlClient;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 public class Geocode
@@ -13,22 +14,26 @@ public class Geocode
         // The address is escaped so spaces, & and # cannot break the query string.
         string url = System.Configuration.ConfigurationManager.AppSettings["GoogleGeocoderUrl"] + "?q=" + Uri.EscapeDataString(address ?? string.Empty) + "&output=json&sensor=false&key=" + key;
 
-        WebClient wc = new WebClient();
-        string responsestring = wc.DownloadString(url);
-        wc.Dispose();
+        string responsestring;
+        using (WebClient wc = new WebClient())
+            responsestring = wc.DownloadString(url);
 
         JavaScriptSerializer js = new JavaScriptSerializer();
         dynamic parsedResult = js.DeserializeObject(responsestring);
 
-        // Assumes a Placemark array with at least one entry; a failed lookup throws here rather
-        // than returning false.
+        // An address that the geocoder cannot place comes back without a Placemark.
+        if (!parsedResult.ContainsKey("Placemark"))
+        {
+            location = null;
+            return false;
+        }
         var placemark = ((object[])parsedResult["Placemark"])[0];
         object[] plocation = (object[])((Dictionary<string, Object>)((Dictionary<string, Object>)placemark)["Point"])["coordinates"];
 
-        // Coordinates come in [longitude, latitude] order. The serializer gives Decimal, so it
-        // must be unboxed before converting to double.
-        double latitude = (double)(Decimal)plocation[1];
-        double longitude = (double)(Decimal)plocation[0];
+        // Coordinates come in [longitude, latitude] order. The serializer gives Decimal, or Int32
+        // for a whole number, so they are converted rather than unboxed.
+        double latitude = Convert.ToDouble(plocation[1]);
+        double longitude = Convert.ToDouble(plocation[0]);
 
         location = new LatLong();
         location.latitude = latitude;
@@ -43,52 +48,62 @@ public class Geocode
     /// </summary>
     public void SetProfessionalGeography(int professionalid, LatLong g)
     {
-        SqlConnection conn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["PetAppointmentsConnectionString"].ConnectionString);
-        conn.Open();
-        SqlCommand query = new SqlCommand("SELECT id FROM locations WHERE professionalid=@professionalid", conn);
-        SqlParameter pid = new SqlParameter("professionalid", professionalid);
-        query.Parameters.Add(pid);
-        int? id = (int?)query.ExecuteScalar();
-        if (id == null)
+        using (SqlConnection conn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["PetAppointmentsConnectionString"].ConnectionString))
         {
-            SqlCommand insert = new SqlCommand("INSERT INTO locations (professionalid, location) VALUES (@professionalid,geography::STGeomFromText(@location,4326))", conn);
-            pid = new SqlParameter("professionalid", professionalid);
-            insert.Parameters.Add(pid);
-            SqlParameter point = new SqlParameter("location", System.Data.SqlDbType.NVarChar, 50);
-            // WKT takes longitude first. The numbers are formatted with the current culture, so a
-            // comma decimal separator would break the text. 4326 is the WGS 84 SRID.
-            point.Value = "POINT(" + g.longitude + " " + g.latitude + ")";
-            insert.Parameters.Add(point);
-            insert.ExecuteNonQuery();
+            conn.Open();
+            SqlCommand query = new SqlCommand("SELECT id FROM locations WHERE professionalid=@professionalid", conn);
+            SqlParameter pid = new SqlParameter("professionalid", professionalid);
+            query.Parameters.Add(pid);
+            int? id = (int?)query.ExecuteScalar();
+            if (id == null)
+            {
+                SqlCommand insert = new SqlCommand("INSERT INTO locations (professionalid, location) VALUES (@professionalid,geography::STGeomFromText(@location,4326))", conn);
+                pid = new SqlParameter("professionalid", professionalid);
+                insert.Parameters.Add(pid);
+                SqlParameter point = new SqlParameter("location", System.Data.SqlDbType.NVarChar, 50);
+                // WKT takes longitude first, with a point as the decimal separator whatever the
+                // culture. 4326 is the WGS 84 SRID.
+                point.Value = "POINT(" + g.longitude.ToString(CultureInfo.InvariantCulture) + " " + g.latitude.ToString(CultureInfo.InvariantCulture) + ")";
+                insert.Parameters.Add(point);
+                insert.ExecuteNonQuery();
+            }
+            else
+            {
+                SqlCommand update = new SqlCommand("UPDATE locations SET location=geography::STGeomFromText(@location,4326) WHERE id=@locationid", conn);
+                SqlParameter point = new SqlParameter("location", System.Data.SqlDbType.NVarChar, 50);
+                point.Value = "POINT(" + g.longitude.ToString(CultureInfo.InvariantCulture) + " " + g.latitude.ToString(CultureInfo.InvariantCulture) + ")";
+                update.Parameters.Add(point);
+                SqlParameter lid = new SqlParameter("locationid", (int)id);
+                update.Parameters.Add(lid);
+                update.ExecuteNonQuery();
+            }
+            conn.Close();
         }
-        else
-        {
-            SqlCommand update = new SqlCommand("UPDATE locations SET location=geography::STGeomFromText(@location,4326) WHERE id=@locationid", conn);
-            SqlParameter point = new SqlParameter("location", System.Data.SqlDbType.NVarChar, 50);
-            point.Value = "POINT(" + g.longitude + " " + g.latitude + ")";
-            update.Parameters.Add(point);
-            SqlParameter lid = new SqlParameter("locationid", (int)id);
-            update.Parameters.Add(lid);
-            update.ExecuteNonQuery();
-        }
-        conn.Close();
     }
 
     public LatLong GetProfessionalLocation(int professionalid)
     {
-        SqlConnection conn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["PetAppointmentsConnectionString"].ConnectionString);
-        conn.Open();
-        SqlCommand query = new SqlCommand("SELECT location.Lat, location.Long FROM locations WHERE professionalid=@professionalid", conn);
-        SqlParameter pid = new SqlParameter("professionalid", professionalid);
-        query.Parameters.Add(pid);
-        SqlDataReader reader = query.ExecuteReader();
-        LatLong latlong = new LatLong();
-        // Read's result is ignored, so a professional with no location row makes GetValue throw.
-        reader.Read();
-        latlong.latitude = (double)reader.GetValue(0);
-        latlong.longitude = (double)reader.GetValue(1);
-        conn.Close();
-        return latlong;
+        using (SqlConnection conn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["PetAppointmentsConnectionString"].ConnectionString))
+        {
+            conn.Open();
+            SqlCommand query = new SqlCommand("SELECT location.Lat, location.Long FROM locations WHERE professionalid=@professionalid", conn);
+            SqlParameter pid = new SqlParameter("professionalid", professionalid);
+            query.Parameters.Add(pid);
+            SqlDataReader reader = query.ExecuteReader();
+            LatLong latlong = new LatLong();
+            // A professional with no location row has no location: null.
+            if (!reader.Read())
+            {
+                latlong = null;
+            }
+            else
+            {
+                latlong.latitude = (double)reader.GetValue(0);
+                latlong.longitude = (double)reader.GetValue(1);
+            }
+            conn.Close();
+            return latlong;
+        }
     }
 
     public void DeleteProfessionalLocation(int professionalid)
@@ -109,7 +124,7 @@ public class Geocode
     public List<ResultItem> GetClosestProfessionals(LatLong location, int catid)
     {
         SqlParameter point = new SqlParameter("location", System.Data.SqlDbType.NVarChar, 50);
-        point.Value = "POINT(" + location.longitude + " " + location.latitude + ")";
+        point.Value = "POINT(" + location.longitude.ToString(CultureInfo.InvariantCulture) + " " + location.latitude.ToString(CultureInfo.InvariantCulture) + ")";
         SqlParameter category = new SqlParameter("catid", System.Data.SqlDbType.Int);
         category.Value = catid;
 
@@ -181,12 +196,14 @@ public class Geocode
         using (var dataContext = new PetDataContext())
         {
             dataContext.Connection.Open();
-            // This selects an address column, not address1/address2, and uses no loginid parameter
-            // in the SQL.
+            // This selects an address column, not address1/address2. A favorite is a professional
+            // the user is a client of.
             SqlCommand query = new SqlCommand("SELECT professionals.id, accounts.name, professionals.firstname, professionals.lastname, accounts.street+' '+accounts.city+' '+accounts.state+' '+accounts.zip as address, " +
                         "locations.location.Lat as latitude, locations.location.Long as longitude " +
                         "FROM professionals INNER JOIN locations ON locations.professionalid = professionals.id " +
-                        "INNER JOIN accounts ON professionals.accountid = accounts.id", (SqlConnection)dataContext.Connection);
+                        "INNER JOIN accounts ON professionals.accountid = accounts.id " +
+                        "INNER JOIN professionalsclients ON professionalsclients.professionalid = professionals.id " +
+                        "WHERE professionalsclients.accountid = @loginid", (SqlConnection)dataContext.Connection);
             query.Parameters.Add(login);
             var result = dataContext.Translate<ResultItem>(query.ExecuteReader());
             return result.Cast<ResultItem>().ToList();

@@ -74,10 +74,10 @@ public class GoogleCalendar
 
             EventFeed eventFeed = googleService.Query(gevq);
 
-            // The dates are cut to midnight with strict bounds, so slots that start on the first
-            // day or end on the last day of the window fall outside the query.
+            // The rows of the feed's window: slots that end after its start and start before its
+            // end, as the feed's start-min and start-max choose events.
             var availableTimeQuery = wbcont.AvailableTimes
-                .Where(at => at.professionalid == professionalid && at.start > startInterval.Value.Date && at.finish < endInterval.Value.Date);
+                .Where(at => at.professionalid == professionalid && at.finish > startInterval.Value && at.start < endInterval.Value);
 
             // Rows are rewritten only when the counts differ or the newest feed entry is newer
             // than the newest row. With equal counts and no newer change, the database is left
@@ -155,8 +155,8 @@ public class GoogleCalendar
     }
 
     /// <summary>
-    /// Creates an owned calendar in US/Eastern and returns it through calendar. The method always
-    /// returns true and sets errormsg to null.
+    /// Creates an owned calendar in US/Eastern and returns it through calendar. It returns false with
+    /// errormsg when the new calendar cannot be given its name.
     /// </summary>
     public bool CreateNewCalendar(CalendarService googleService, String calendarName, String calendarSummary, out CalendarEntry calendar, out string errormsg)
     {
@@ -184,6 +184,12 @@ public class GoogleCalendar
         }
 
         calendar = newCalendar;
+        // UpdateCalendar gives back a blank entry when it cannot find or rename the calendar.
+        if (newCalendar.Title.Text != calendarName)
+        {
+            errormsg = "Unable to name the new calendar " + calendarName + ".";
+            return false;
+        }
 
         errormsg = null;
         return true;
@@ -249,19 +255,19 @@ public class GoogleCalendar
             entry.Selected = true;
             try
             {
-                // Deletion failures are written to the console and not rethrown.
+                // Deletion failures are emailed to the developer and not rethrown.
                 entry.Delete();
             }
-            catch (GDataRequestException)
+            catch (GDataRequestException err)
             {
-                System.Console.WriteLine("Unable to delete primary calendar.\n");
+                userprofileservice.Sendemailwithexception(err.Message, err.StackTrace);
             }
         }
     }
 
     /// <summary>
-    /// Changes the title and appends a time span, then saves. Errors from Update are ignored, and
-    /// the entry comes back in its local state.
+    /// Changes the title and appends a time span, then saves. An error from Update is emailed to the
+    /// developer and thrown on to the caller.
     /// </summary>
     public Google.GData.Calendar.EventEntry UpdateCalendarEntry(CalendarService googleService, Google.GData.Calendar.EventEntry entry, String newTitle, DateTime? startTime, DateTime? endTime, System.Web.UI.Page page)
     {
@@ -281,8 +287,10 @@ public class GoogleCalendar
         {
             entry.Update();
         }
-        catch
+        catch (Exception err)
         {
+            userprofileservice.Sendemailwithexception(err.Message, err.StackTrace);
+            throw;
         }
 
         return entry;
@@ -342,8 +350,7 @@ public class GoogleCalendar
 
         }
 
-        // When Insert fails, the error is emailed and a plain AtomEntry stays in place. The cast
-        // on return then throws InvalidCastException.
+        // When Insert fails, the error is emailed to the developer and thrown on to the caller.
         AtomEntry insertedEntry = new Google.GData.Client.AtomEntry();
         try
         {
@@ -352,6 +359,7 @@ public class GoogleCalendar
         catch (Exception err)
         {
             userprofileservice.Sendemailwithexception(err.Message, err.StackTrace);
+            throw;
         }
 
         return (Google.GData.Calendar.EventEntry)insertedEntry;
@@ -378,10 +386,10 @@ public class GoogleCalendar
             UNTIL = startTime.AddMonths(3);
         }
 
-        // Times are written in UTC as yyyyMMddTHHmmss without a trailing Z, and UNTIL is written
-        // as a date only. FREQ and BYDAY must not be null, because Trim is called on them.
-        string recurData = "DTSTART:" + startTime.ToUniversalTime().ToString("yyyyMMddTHHmmss") + "\r\n" +
-                    "DTEND:" + finishTime.ToUniversalTime().ToString("yyyyMMddTHHmmss") + "\r\n" +
+        // Times are written in UTC as yyyyMMddTHHmmss with a trailing Z, and UNTIL is written as a
+        // date only. FREQ and BYDAY must not be null, because Trim is called on them.
+        string recurData = "DTSTART:" + startTime.ToUniversalTime().ToString("yyyyMMddTHHmmss") + "Z\r\n" +
+                    "DTEND:" + finishTime.ToUniversalTime().ToString("yyyyMMddTHHmmss") + "Z\r\n" +
                     "RRULE:" + (FREQ.Trim() != "" ? ("FREQ=" + FREQ) : "") + (BYDAY.Trim() != "" ? (";BYDAY=" + BYDAY) : "") + (UNTIL != null ? (";UNTIL=" + UNTIL.Value.ToUniversalTime().ToString("yyyyMMdd")) : "") + "\r\n";
 
 
@@ -401,8 +409,8 @@ public class GoogleCalendar
             // Instantiate a CalendarQuery object to query the entries
             Google.GData.Calendar.EventQuery query = new Google.GData.Calendar.EventQuery();
 
-            // The event is fetched by appending its id to the feed URL. Every error in this method
-            // is swallowed.
+            // The event is fetched by appending its id to the feed URL. An error is emailed to the
+            // developer and thrown on to the caller.
             query.Uri = new Uri(calendarUrl.ToString() + "/" + entryID);
             query.TimeZone = "US/Eastern";
 
@@ -416,7 +424,11 @@ public class GoogleCalendar
                 entry.Delete();
             }
         }
-        catch { }
+        catch (Exception err)
+        {
+            userprofileservice.Sendemailwithexception(err.Message, err.StackTrace);
+            throw;
+        }
     }
 
     //Logs into Google account and gets a CalendarService to use for the rest of the function calls
@@ -424,15 +436,16 @@ public class GoogleCalendar
     {
         try
         {
-            // Existing credentials are kept; the username and password arguments are never used.
+            // Existing credentials are kept.
             if (googleService.Credentials != null)
             {
                 return googleService;
             }
 
-            // Set account credentials					
+            // Set account credentials: the given ones, or else the site's calendar account from the settings.
             ((GDataGAuthRequestFactory)googleService.RequestFactory).Handler = System.Configuration.ConfigurationManager.AppSettings["GoogleClientLoginUrl"];
-            googleService.setUserCredentials("calendar-account@example.com", "YOUR_PASSWORD");
+            googleService.setUserCredentials(string.IsNullOrEmpty(username) ? System.Configuration.ConfigurationManager.AppSettings["GoogleCalendarAccount"] : username,
+                string.IsNullOrEmpty(password) ? System.Configuration.ConfigurationManager.AppSettings["GoogleCalendarPassword"] : password);
             logged = true;
 
             return googleService;

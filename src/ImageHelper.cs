@@ -123,11 +123,13 @@ public class ImageHelper
     public Bitmap cropImage(System.Drawing.Image img, Rectangle cropArea)
     {
         // Create crop for image
-        var bmpImage = new Bitmap(img);
-        // Clone throws if cropArea is not fully inside the image.
-        var bmpCrop = bmpImage.Clone(cropArea, bmpImage.PixelFormat);
-        //Return bitmap 
-        return bmpCrop;
+        using (var bmpImage = new Bitmap(img))
+        {
+            // Clone throws if cropArea is not fully inside the image.
+            var bmpCrop = bmpImage.Clone(cropArea, bmpImage.PixelFormat);
+            //Return bitmap 
+            return bmpCrop;
+        }
     }
 
     // Crop Image
@@ -135,23 +137,24 @@ public class ImageHelper
     {
         try
         {
-            // The file stays locked until the Dispose below; any failure sends the exception by
-            // email and returns null.
-            System.Drawing.Image image = System.Drawing.Image.FromFile(img);
-            Bitmap bmpCrop = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
-            // This only sets the DPI metadata and does not change the pixel size.
-            bmpCrop.SetResolution(80, 60);
-            Graphics g = Graphics.FromImage(bmpCrop);
-            g.SmoothingMode = SmoothingMode.AntiAlias;
-            g.InterpolationMode = InterpolationMode.HighQualityBicubic;
-            g.PixelOffsetMode = PixelOffsetMode.HighQuality;
-            // Copies pixels 1:1 from (x, y); parts of the area outside the source stay black.
-            g.DrawImage(image, new Rectangle(0, 0, width, height), x, y, width, height, GraphicsUnit.Pixel);
+            // The file stays locked until the image is disposed at the end of its using block; any
+            // failure sends the exception by email and returns null.
+            using (System.Drawing.Image image = System.Drawing.Image.FromFile(img))
+            {
+                Bitmap bmpCrop = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+                // This only sets the DPI metadata and does not change the pixel size.
+                bmpCrop.SetResolution(80, 60);
+                using (Graphics g = Graphics.FromImage(bmpCrop))
+                {
+                    g.SmoothingMode = SmoothingMode.AntiAlias;
+                    g.InterpolationMode = InterpolationMode.HighQualityBicubic;
+                    g.PixelOffsetMode = PixelOffsetMode.HighQuality;
+                    // Copies pixels 1:1 from (x, y); parts of the area outside the source stay black.
+                    g.DrawImage(image, new Rectangle(0, 0, width, height), x, y, width, height, GraphicsUnit.Pixel);
+                }
 
-            image.Dispose();
-            g.Dispose();
-
-            return bmpCrop;
+                return bmpCrop;
+            }
         }
         catch (Exception ex)
         {
@@ -236,9 +239,8 @@ public class ImageHelper
         encoderParams.Param[0] = qualityParam;
 
         String tempPath = path + fileName;
-        String extesion = ".jpeg";
-        // The name must contain ".jpeg"; for a ".jpg" name LastIndexOf returns -1 and Substring
-        // throws.
+        // The name keeps its own extension (".jpeg", ".jpg", ".JPG", ...) when a suffix is added.
+        String extesion = Path.GetExtension(fileName);
         String temp = fileName.Substring(0, fileName.LastIndexOf(extesion));
         int i = 1;
 
@@ -265,9 +267,9 @@ public class ImageHelper
         encoderParams.Param[0] = qualityParam;
 
         String tempPath = path + fileName;
-        String extesion = ".png";
-        // The name must contain ".png". The quality parameter is built but not passed, because
-        // Save uses the plain PNG format.
+        String extesion = Path.GetExtension(fileName);
+        // The name keeps its own extension when a suffix is added. The quality parameter is built
+        // but not passed, because Save uses the plain PNG format.
         String temp = fileName.Substring(0, fileName.LastIndexOf(extesion));
         int i = 1;
         while (File.Exists(tempPath))
@@ -299,13 +301,9 @@ public class ImageHelper
 
         try
         {
-            using (System.IO.FileStream stream = new System.IO.FileStream(fileName,
-                System.IO.FileMode.Open, System.IO.FileAccess.Read))
-            {
-                // GDI+ needs the stream to stay open for the image's lifetime, and this stream is
-                // closed when the using block exits. Any error returns null.
-                return System.Drawing.Image.FromStream(stream);
-            }
+            // GDI+ needs the stream to stay open for the image's lifetime, so the file is read into
+            // a memory stream that the image keeps, and the file is not held. Any error returns null.
+            return System.Drawing.Image.FromStream(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(fileName)));
         }
         catch
         {

@@ -13,29 +13,34 @@ public class GoogleTests
         var location = Site.Get("GetAddressLocation?address=" + Uri.EscapeDataString("1 Main St, Springfield, IL"));
         Assert.Equal(39.7817m, location["latitude"]);
         Assert.Equal(-89.6501m, location["longitude"]);
-        using (var client = new System.Net.Http.HttpClient())
-            Assert.Equal(System.Net.HttpStatusCode.BadRequest, client.GetAsync(Site.Url + "PetService.svc/GetAddressLocation?address=Atlantis").Result.StatusCode);
+        LatLong nowhere;
+        Assert.False(new Geocode().GetGeography("Atlantis", out nowhere));
 
         int category = Seed.Category("Geocoded");
         int chicago = Seed.Professional("geo-chicago@example.com", category, 41.8864, -87.6186);
         int springfield = Seed.Professional("geo-springfield@example.com", category, 39.7817, -89.6501);
         var found = Site.Get("GetClosestProfessionalsFromAddress?catid=" + category + "&address=" + Uri.EscapeDataString("Peoria, IL 61602"));
         Assert.Equal(new[] { springfield, chicago }, ((object[])found).Select(r => (int)((dynamic)r)["id"]));
-        using (var client = new System.Net.Http.HttpClient())
-            Assert.Equal(System.Net.HttpStatusCode.BadRequest, client.GetAsync(Site.Url + "PetService.svc/GetClosestProfessionalsFromAddress?catid=" + category + "&address=Atlantis").Result.StatusCode);
+        Assert.Empty(Site.Get("GetClosestProfessionalsFromAddress?catid=" + category + "&address=Atlantis"));
     }
 
     [Fact]
     public void ProfessionalLocationIsSetReadAndDeleted()
     {
-        int professional = Seed.Professional("located@example.com", Seed.Category("Located"), 40.1164, -88.2434);
+        var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        int category = Seed.Category("Located"), professional = Seed.Professional("located@example.com", category, 40.1164, -88.2434);
         var geocode = new Geocode();
+        Assert.Equal(40.1164, geocode.GetProfessionalLocation(professional).latitude, 6);
         LatLong place;
         Assert.True(geocode.GetGeography("Decatur, IL", out place));
         geocode.SetProfessionalGeography(professional, place);
+        Assert.InRange(geocode.GetClosestProfessionals(place, category).Single().distance, 0, 1);
+        System.Threading.Thread.CurrentThread.CurrentCulture = culture;
         Assert.Equal(39.8403, geocode.GetProfessionalLocation(professional).latitude, 6);
         geocode.DeleteProfessionalLocation(professional);
         Assert.DoesNotContain(professional, geocode.GetFeaturedProfessionals().Select(r => r.id));
+        Assert.Null(geocode.GetProfessionalLocation(professional));
     }
 
     static CalendarService Service() { return new CalendarService("PetCareTests"); }
@@ -49,6 +54,7 @@ public class GoogleTests
         Assert.True(google.CreateNewCalendar(Service(), "Dr. Vee", "Free slots of Dr. Vee", out calendar, out error));
         Assert.Equal("Dr. Vee", calendar.Title.Text);
         Assert.True(google.logged);
+        Assert.Equal("someone@example.com", google.GoogleLogin(Service(), "someone@example.com", "pw").Credentials.Username);
         Assert.Equal("Dr. Vee Clinic", google.UpdateCalendar(Service(), "Dr. Vee Clinic", "Free slots of Dr. Vee", "US/Eastern").Title.Text);
         string feed = calendar.Links[0].AbsoluteUri;
         google.DeleteCalendar(Service(), feed);
@@ -136,5 +142,11 @@ public class GoogleTests
         int slot;
         using (var pdc = new PetDataContext()) slot = pdc.AvailableTimes.Single(a => a.eventid == kept.EventId).id;
         Assert.True(Site.Get("BookAppointments?avtimeid=" + slot + "&loginid=" + owner + "&reasonids=" + reason + "&petType=Dog&specialInstructionstring=&petName=Rex&petWeight=9&petGender=M&breed=Lab&temperament=calm")["success"]);
+
+        var lastDay = google.CreateSingleEvent(Service(), feed, "Free", day.AddDays(1).AddHours(9), day.AddDays(1).AddHours(9.5));
+        google.SyncCalendar(professional, day, day.AddDays(1).AddHours(12));
+        google.SyncCalendar(professional, day, day.AddDays(1).AddHours(12));
+        using (var pdc = new PetDataContext())
+            Assert.Single(pdc.AvailableTimes.Where(a => a.eventid == lastDay.EventId));
     }
 }

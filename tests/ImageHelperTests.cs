@@ -48,6 +48,9 @@ public class ImageHelperTests
         Assert.Equal("a_1.jpeg", helper.saveJpeg(Picture(20, 10), "a.jpeg", folder, 90));
         Assert.Equal("b.png", helper.savePNG(Picture(20, 10), "b.png", folder, 90));
         Assert.Equal("b_1.png", helper.savePNG(Picture(20, 10), "b.png", folder, 90));
+        Assert.Equal("d.jpg", helper.saveJpeg(Picture(20, 10), "d.jpg", folder, 90));
+        Assert.Equal("d_1.jpg", helper.saveJpeg(Picture(20, 10), "d.jpg", folder, 90));
+        Assert.Equal("e.PNG", helper.savePNG(Picture(20, 10), "e.PNG", folder, 90));
         helper.SaveImage(Picture(20, 10), @"C:\photos\c.png", folder);
         helper.SaveImage(Picture(20, 10), "c.png", folder);
         Assert.True(File.Exists(folder + "c_1.png"));

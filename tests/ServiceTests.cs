@@ -38,7 +38,13 @@ public class ServiceTests
         var featured = Ids(Site.Get("GetFeaturedProfessionals"));
         Assert.Contains(near, featured);
         Assert.Contains(far, featured);
-        Assert.Contains(near, Ids(Site.Get("GetFavoriteProfessionals?loginid=1")));
+        int client = Seed.Account("favorite@example.com").id;
+        using (var pdc = new PetDataContext())
+        {
+            pdc.ProfessionalsClients.InsertOnSubmit(new ProfessionalsClient { professionalid = near, accountid = client });
+            pdc.SubmitChanges();
+        }
+        Assert.Equal(new[] { near }, Ids(Site.Get("GetFavoriteProfessionals?loginid=" + client)));
     }
 
     [Fact]
