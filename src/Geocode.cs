@@ -43,6 +43,14 @@ public class Geocode
     }
 
     /// <summary>
+    /// The WKT text of a point: longitude first, with a point as the decimal separator whatever the culture.
+    /// </summary>
+    private static string PointText(LatLong g)
+    {
+        return "POINT(" + g.longitude.ToString(CultureInfo.InvariantCulture) + " " + g.latitude.ToString(CultureInfo.InvariantCulture) + ")";
+    }
+
+    /// <summary>
     /// Upserts: inserts a row if the professional has none, otherwise updates the existing row's
     /// point.
     /// </summary>
@@ -61,9 +69,8 @@ public class Geocode
                 pid = new SqlParameter("professionalid", professionalid);
                 insert.Parameters.Add(pid);
                 SqlParameter point = new SqlParameter("location", System.Data.SqlDbType.NVarChar, 50);
-                // WKT takes longitude first, with a point as the decimal separator whatever the
-                // culture. 4326 is the WGS 84 SRID.
-                point.Value = "POINT(" + g.longitude.ToString(CultureInfo.InvariantCulture) + " " + g.latitude.ToString(CultureInfo.InvariantCulture) + ")";
+                // 4326 is the WGS 84 SRID.
+                point.Value = PointText(g);
                 insert.Parameters.Add(point);
                 insert.ExecuteNonQuery();
             }
@@ -71,7 +78,7 @@ public class Geocode
             {
                 SqlCommand update = new SqlCommand("UPDATE locations SET location=geography::STGeomFromText(@location,4326) WHERE id=@locationid", conn);
                 SqlParameter point = new SqlParameter("location", System.Data.SqlDbType.NVarChar, 50);
-                point.Value = "POINT(" + g.longitude.ToString(CultureInfo.InvariantCulture) + " " + g.latitude.ToString(CultureInfo.InvariantCulture) + ")";
+                point.Value = PointText(g);
                 update.Parameters.Add(point);
                 SqlParameter lid = new SqlParameter("locationid", (int)id);
                 update.Parameters.Add(lid);
@@ -90,14 +97,11 @@ public class Geocode
             SqlParameter pid = new SqlParameter("professionalid", professionalid);
             query.Parameters.Add(pid);
             SqlDataReader reader = query.ExecuteReader();
-            LatLong latlong = new LatLong();
+            LatLong latlong = null;
             // A professional with no location row has no location: null.
-            if (!reader.Read())
+            if (reader.Read())
             {
-                latlong = null;
-            }
-            else
-            {
+                latlong = new LatLong();
                 latlong.latitude = (double)reader.GetValue(0);
                 latlong.longitude = (double)reader.GetValue(1);
             }
@@ -124,7 +128,7 @@ public class Geocode
     public List<ResultItem> GetClosestProfessionals(LatLong location, int catid)
     {
         SqlParameter point = new SqlParameter("location", System.Data.SqlDbType.NVarChar, 50);
-        point.Value = "POINT(" + location.longitude.ToString(CultureInfo.InvariantCulture) + " " + location.latitude.ToString(CultureInfo.InvariantCulture) + ")";
+        point.Value = PointText(location);
         SqlParameter category = new SqlParameter("catid", System.Data.SqlDbType.Int);
         category.Value = catid;
 
