@@ -154,7 +154,7 @@ public partial class userprofileservice : System.Web.Services.WebService
             {
                 return "Error : The receiver is not a professional.";
             }
-            MailAddress to = new MailAddress(d["ddl_reciever"].ToString());
+            MailAddress to = new MailAddress(reciever);
             MailMessage message = new MailMessage(from, to);
             //Bcc - admin email
             message.Bcc.Add(new MailAddress("admin@vetbooking.example"));
