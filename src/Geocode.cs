@@ -151,7 +151,7 @@ public class Geocode
             // Translate maps columns to ResultItem members by name, so the aliases must match its
             // member names.
             var result = dataContext.Translate<ResultItem>(query.ExecuteReader());
-            return result.Cast<ResultItem>().ToList();
+            return result.ToList();
         }
     }
 
@@ -173,7 +173,7 @@ public class Geocode
                         "WHERE accounttypes.typeid = @catid", (SqlConnection)dataContext.Connection);
             query.Parameters.Add(category);
             var result = dataContext.Translate<ResultItem>(query.ExecuteReader());
-            return result.Cast<ResultItem>().ToList();
+            return result.ToList();
         }
     }
 
@@ -188,7 +188,7 @@ public class Geocode
                 "FROM professionals INNER JOIN locations ON locations.professionalid = professionals.id " +
                 "INNER JOIN accounts ON professionals.accountid = accounts.id", (SqlConnection)dataContext.Connection);
             var result = dataContext.Translate<ResultItem>(query.ExecuteReader());
-            return result.Cast<ResultItem>().ToList();
+            return result.ToList();
         }
     }
 
@@ -210,7 +210,7 @@ public class Geocode
                         "WHERE professionalsclients.accountid = @loginid", (SqlConnection)dataContext.Connection);
             query.Parameters.Add(login);
             var result = dataContext.Translate<ResultItem>(query.ExecuteReader());
-            return result.Cast<ResultItem>().ToList();
+            return result.ToList();
         }
     }
 

@@ -247,7 +247,7 @@ public class GoogleCalendar
         CalendarFeed feed = googleService.Query(query);
         // Calendars are matched by the URI of their first link, so calendarUrl has to be given in
         // that exact form.
-        CalendarEntry entry = (CalendarEntry)feed.Entries.Where(c => ((AtomCollectionBase<AtomLink>)c.Links)[0].AbsoluteUri == calendarUrl).FirstOrDefault();
+        CalendarEntry entry = (CalendarEntry)feed.Entries.Where(c => c.Links[0].AbsoluteUri == calendarUrl).FirstOrDefault();
 
         // Delete the calendar
         if (entry != null)

@@ -189,13 +189,13 @@ public class ImageHelper
         int destHeight = (int)(sourceHeight * nPercent);
 
         Bitmap b = new Bitmap(destWidth, destHeight);
-        Graphics g = Graphics.FromImage((System.Drawing.Image)b);
+        Graphics g = Graphics.FromImage(b);
         g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
 
         g.DrawImage(imgToResize, 0, 0, destWidth, destHeight);
         g.Dispose();
 
-        return (Bitmap)b;
+        return b;
     }
 
     // Save non jpeg non png image wih same name

@@ -126,7 +126,7 @@ public class PetService : IPetService
             SqlCommand cmd = new SqlCommand("SELECT professionals.id, accounts.name, professionals.firstname, professionals.lastname, accounts.street+' '+accounts.city+' '+accounts.state+' '+accounts.zip as address, locations.location.Lat as latitude, locations.location.Long as longitude FROM professionals INNER JOIN locations ON locations.professionalid = professionals.id INNER JOIN accounts ON professionals.accountid = accounts.id  where professionalid = @professionalid", (SqlConnection)pdc.Connection);
             cmd.Parameters.AddWithValue("@professionalid", professionalID);
             var result = pdc.Translate<ResultItem>(cmd.ExecuteReader());
-            return PrepareItems(result.Cast<ResultItem>().ToArray());
+            return PrepareItems(result.ToArray());
         }
 
     }
