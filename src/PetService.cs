@@ -230,8 +230,7 @@ public class PetService : IPetService
                 result.success = true;
                 result.id = a.id;
 
-                int userid = a.id;
-                MembershipUser authuser = Membership.CreateUser(userid.ToString(), a.id.ToString());
+                Membership.CreateUser(a.id.ToString(), a.id.ToString());
             }
         
         return result;
@@ -260,8 +259,7 @@ public class PetService : IPetService
  
                 if (membershipUser == null)
                 {
-                    int tmpuserid = a.id;
-                    MembershipUser user = Membership.CreateUser(tmpuserid.ToString(), a.id.ToString());
+                    Membership.CreateUser(userid.ToString(), a.id.ToString());
 
                 }
             
@@ -432,8 +430,7 @@ public class PetService : IPetService
             var atbydate = from a in pdc.AvailableTimes where a.professionalid == professionalid && a.start >= start && a.finish <= finish group a by a.start.Date;
             foreach (var g in atbydate)
             {
-                var plist = pd;
-                int index = plist.FindIndex(a => a.date == g.Key);
+                int index = pd.FindIndex(a => a.date == g.Key);
 
                 var sr = from at in g select at.start;
                 var uniquestime = sr.Distinct();
