@@ -35,13 +35,13 @@ public class GoogleCalendar
             return;
         }
 
-        PetDataContext wbcont = new PetDataContext();
+        PetDataContext pdc = new PetDataContext();
 
         try
         {
             // First() throws when no row has this id; the catch block below reports that as an
             // error.
-            Professional professional = wbcont.Professionals.Where(o => o.id == professionalid).First();
+            Professional professional = pdc.Professionals.Where(o => o.id == professionalid).First();
             Uri calendarFeedUri = new Uri(professional.calendarurl);
             // The default window runs from 30 days back to 90 days ahead of the current local
             // time.
@@ -76,7 +76,7 @@ public class GoogleCalendar
 
             // The rows of the feed's window: slots that end after its start and start before its
             // end, as the feed's start-min and start-max choose events.
-            var availableTimeQuery = wbcont.AvailableTimes
+            var availableTimeQuery = pdc.AvailableTimes
                 .Where(at => at.professionalid == professionalid && at.finish > startInterval.Value && at.start < endInterval.Value);
 
             // Rows are rewritten only when the counts differ or the newest feed entry is newer
@@ -98,7 +98,7 @@ public class GoogleCalendar
                     // loop is found by later iterations.
                     if (availableTimeQuery.Where(ot => ot.eventid == ((Google.GData.Calendar.EventEntry)entry).EventId).FirstOrDefault() == null)
                     {
-                        //নূতন একটি quota's record নির্মাণ করা হোক.
+                        //create a new quota's record.
                         AvailableTime time = new AvailableTime();
                         // Only the first When of an entry is stored. Expanded single events carry
                         // one each.
@@ -108,10 +108,10 @@ public class GoogleCalendar
                         time.eventid = ((Google.GData.Calendar.EventEntry)entry).EventId;
                         time.updated = entry.Updated;
 
-                        wbcont.AvailableTimes.InsertOnSubmit(time);
+                        pdc.AvailableTimes.InsertOnSubmit(time);
                         // Changes are submitted per entry, so a failure partway through keeps the
                         // rows already written.
-                        wbcont.SubmitChanges();
+                        pdc.SubmitChanges();
                     }
                     else
                     {
@@ -128,7 +128,7 @@ public class GoogleCalendar
                             at.finish = ((Google.GData.Calendar.EventEntry)entry).Times.First().EndTime;
                             at.eventid = ((Google.GData.Calendar.EventEntry)entry).EventId;
                             at.updated = entry.Updated;
-                            wbcont.SubmitChanges();
+                            pdc.SubmitChanges();
                         }
 
 
@@ -139,8 +139,8 @@ public class GoogleCalendar
                 {
                     // Unmatched rows are deleted unless locked, so locked slots survive even after
                     // their event is gone.
-                    wbcont.AvailableTimes.DeleteAllOnSubmit(availableTimesLeft.Where(at => !at.locked));
-                    wbcont.SubmitChanges();
+                    pdc.AvailableTimes.DeleteAllOnSubmit(availableTimesLeft.Where(at => !at.locked));
+                    pdc.SubmitChanges();
                 }
             }
         }
@@ -150,7 +150,7 @@ public class GoogleCalendar
         }
         finally
         {
-            wbcont.Dispose();
+            pdc.Dispose();
         }
     }
 
@@ -508,7 +508,7 @@ public class GoogleCalendar
     }
 
 
-    protected Uri calendarStirngNormalize(string calendarUrlstring)
+    protected Uri calendarStringNormalize(string calendarUrlstring)
     {
         if (calendarUrlstring.Contains("public"))
         {
