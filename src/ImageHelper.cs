@@ -209,17 +209,17 @@ public class ImageHelper
             fileName = fileName.Substring(slashIndex + 1, fileName.Length - slashIndex - 1);
         }
         String path = ingestPath + fileName;
-        String extesion = Path.GetExtension(path);
+        String extension = Path.GetExtension(path);
         // Throws if the name has no extension, because LastIndexOf("") returns the string length,
         // but a name like "a." or one with the extension repeated earlier can give a wrong base.
-        String temp = fileName.Substring(0, fileName.LastIndexOf(extesion));
+        String temp = fileName.Substring(0, fileName.LastIndexOf(extension));
         int i = 1;
 
         // Appends _1, _2, and so on until the name is free, so an existing file is never
         // overwritten. The check and the save are not atomic.
         while (File.Exists(path))
         {
-            fileName = temp + "_" + i + extesion;
+            fileName = temp + "_" + i + extension;
             path = ingestPath + fileName;
             i = i + 1;
         }
@@ -240,13 +240,13 @@ public class ImageHelper
 
         String tempPath = path + fileName;
         // The name keeps its own extension (".jpeg", ".jpg", ".JPG", ...) when a suffix is added.
-        String extesion = Path.GetExtension(fileName);
-        String temp = fileName.Substring(0, fileName.LastIndexOf(extesion));
+        String extension = Path.GetExtension(fileName);
+        String temp = fileName.Substring(0, fileName.LastIndexOf(extension));
         int i = 1;
 
         while (File.Exists(tempPath))
         {
-            fileName = temp + "_" + i + extesion;
+            fileName = temp + "_" + i + extension;
             tempPath = path + fileName;
             i = i + 1;
         }
@@ -267,14 +267,14 @@ public class ImageHelper
         encoderParams.Param[0] = qualityParam;
 
         String tempPath = path + fileName;
-        String extesion = Path.GetExtension(fileName);
+        String extension = Path.GetExtension(fileName);
         // The name keeps its own extension when a suffix is added. The quality parameter is built
         // but not passed, because Save uses the plain PNG format.
-        String temp = fileName.Substring(0, fileName.LastIndexOf(extesion));
+        String temp = fileName.Substring(0, fileName.LastIndexOf(extension));
         int i = 1;
         while (File.Exists(tempPath))
         {
-            fileName = temp + "_" + i + extesion;
+            fileName = temp + "_" + i + extension;
             tempPath = path + fileName;
             i = i + 1;
         }

@@ -135,9 +135,9 @@ public class PetService : IPetService
 
     public String HashString(String Value)
     {
-        var x = new HMACSHA256(Encoding.UTF8.GetBytes(ConfigurationManager.AppSettings["ActivationKey"]));
+        var hmac = new HMACSHA256(Encoding.UTF8.GetBytes(ConfigurationManager.AppSettings["ActivationKey"]));
         byte[] data = System.Text.Encoding.ASCII.GetBytes(Value);
-        data = x.ComputeHash(data);
+        data = hmac.ComputeHash(data);
         String ret = "";
         for (int i = 0; i < data.Length; i++)
             ret += data[i].ToString("x2").ToLower();
@@ -886,21 +886,21 @@ public class PetService : IPetService
 
                 string filepath = path + filename;             
 
-                var filename_noext = System.IO.Path.GetExtension(filepath);                
-                var filename_noextstr = filename.Substring(0,filename.LastIndexOf(filename_noext));
+                var filename_ext = System.IO.Path.GetExtension(filepath);                
+                var filename_noext = filename.Substring(0,filename.LastIndexOf(filename_ext));
 
-                var smallfilename = filename_noextstr + "_thumb" + filename_noext;
+                var smallfilename = filename_noext + "_thumb" + filename_ext;
 
                 int filenamecnt = 1;
                 while (File.Exists(filepath))
                 {
-                    filename = filename_noextstr + "_" + filenamecnt + filename_noext;
-                    smallfilename = filename_noextstr + "_" + filenamecnt + "_thumb" + filename_noext;
+                    filename = filename_noext + "_" + filenamecnt + filename_ext;
+                    smallfilename = filename_noext + "_" + filenamecnt + "_thumb" + filename_ext;
                     filepath = path + filename;                    
                     filenamecnt++;
                 }
 
-                if (file.ContentType.ToLower().IndexOf("image/") != -1 && IsImageExtension(filename_noext))
+                if (file.ContentType.ToLower().IndexOf("image/") != -1 && IsImageExtension(filename_ext))
                 {
                     largeimg.Save(path + Path.GetFileName(filename));
                     thumbimg.Save(path + Path.GetFileName(smallfilename));
@@ -933,18 +933,18 @@ public class PetService : IPetService
 
                 string filepath = path + filename;
 
-                var filename_noext = System.IO.Path.GetExtension(filepath);
-                var filename_noextstr = filename.Substring(0, filename.LastIndexOf(filename_noext));
+                var filename_ext = System.IO.Path.GetExtension(filepath);
+                var filename_noext = filename.Substring(0, filename.LastIndexOf(filename_ext));
 
                 int filenamecnt = 1;
                 while (File.Exists(filepath))
                 {
-                    filename = filename_noextstr + "_" + filenamecnt + filename_noext;
+                    filename = filename_noext + "_" + filenamecnt + filename_ext;
                     filepath = path + filename;
                     filenamecnt++;
                 }
 
-                if (file.ContentType.ToLower().IndexOf("image/") != -1 && IsImageExtension(filename_noext))
+                if (file.ContentType.ToLower().IndexOf("image/") != -1 && IsImageExtension(filename_ext))
                 {
                     img.Save(path + Path.GetFileName(filename));
 
@@ -983,22 +983,22 @@ public class PetService : IPetService
 
                 string filepath = path + filename;             
 
-                var filename_noext = System.IO.Path.GetExtension(filepath);                
-                var filename_noextstr = filename.Substring(0,filename.LastIndexOf(filename_noext));
+                var filename_ext = System.IO.Path.GetExtension(filepath);                
+                var filename_noext = filename.Substring(0,filename.LastIndexOf(filename_ext));
 
-                var smallfilename = filename_noextstr + "_thumb" + filename_noext;
+                var smallfilename = filename_noext + "_thumb" + filename_ext;
 
                 int filenamecnt = 1;
                 while (File.Exists(filepath))
                 {
-                    filename = filename_noextstr + "_" + filenamecnt + filename_noext;
-                    smallfilename = filename_noextstr + "_" + filenamecnt + "_thumb" + filename_noext;
+                    filename = filename_noext + "_" + filenamecnt + filename_ext;
+                    smallfilename = filename_noext + "_" + filenamecnt + "_thumb" + filename_ext;
                     filepath = path + filename;                    
                     filenamecnt++;
                 }
 
 
-                if (file.ContentType.ToLower().IndexOf("image/") != -1 && IsImageExtension(filename_noext))
+                if (file.ContentType.ToLower().IndexOf("image/") != -1 && IsImageExtension(filename_ext))
                 {
                     largeimg.Save(path + Path.GetFileName(filename));
                     thumbimg.Save(path + Path.GetFileName(smallfilename));
