@@ -95,8 +95,8 @@ public partial class Account : INotifyPropertyChanging, INotifyPropertyChanged
 	partial void OnstateChanged();
 	partial void OnzipChanging(string value);
 	partial void OnzipChanged();
-	partial void Onnotifyphone1Changing(System.Nullable<bool> value);
-	partial void Onnotifyphone1Changed();
+	partial void OnnotifyphoneChanging(System.Nullable<bool> value);
+	partial void OnnotifyphoneChanged();
 	partial void OnnotifysmsChanging(System.Nullable<bool> value);
 	partial void OnnotifysmsChanged();
 	partial void OnnotifyemailChanging(System.Nullable<bool> value);
@@ -399,13 +399,11 @@ public partial class Account : INotifyPropertyChanging, INotifyPropertyChanged
 		{
 			if ((this._notifyphone != value))
 			{
-				// The partial hooks for this property are named notifyphone1, unlike the column
-				// and property; any partial class that supplies them has to use these exact names.
-				this.Onnotifyphone1Changing(value);
+				this.OnnotifyphoneChanging(value);
 				this.SendPropertyChanging();
 				this._notifyphone = value;
 				this.SendPropertyChanged("notifyphone");
-				this.Onnotifyphone1Changed();
+				this.OnnotifyphoneChanged();
 			}
 		}
 	}

@@ -32,7 +32,7 @@ public partial class userprofileservice : System.Web.Services.WebService
                 // The query only runs when serialized below, inside the using block, so
                 // serialization must stay before the context is disposed. It returns all of the
                 // user's pets, not just one.
-                var firstpet = _context.Pets.Where(p => p.userid == _userid).Select(p => new { p.id, p.petname, p.pettypeid,p.PetType.pettype, dob = string.Format("{0: MM/dd/yyyy}", p.dob), p.gender, p.breedid, p.immunization, p.spayed, p.note, p.weight, Photos = p.PetPhotos.Select(ph => new { ph.photoid}), Records = p.PetRecords.Select(rec => new { rec.recordid }) });
+                var pets = _context.Pets.Where(p => p.userid == _userid).Select(p => new { p.id, p.petname, p.pettypeid,p.PetType.pettype, dob = string.Format("{0: MM/dd/yyyy}", p.dob), p.gender, p.breedid, p.immunization, p.spayed, p.note, p.weight, Photos = p.PetPhotos.Select(ph => new { ph.photoid}), Records = p.PetRecords.Select(rec => new { rec.recordid }) });
 
 
                 // Runs a second count query with the same filter; when the user has no pets,
@@ -40,7 +40,7 @@ public partial class userprofileservice : System.Web.Services.WebService
                 if (_context.Pets.Where(p => p.userid == _userid).Count() > 0)
                 {
                  
-                    result = js.Serialize(firstpet);
+                    result = js.Serialize(pets);
                 }
             }
 
@@ -190,36 +190,36 @@ msg.Bcc.Add(admin);
                         }catch (Exception e) { Sendemailwithexception(e); }
                     //to professional
 
-              string professoinatmsg= System.IO.File.ReadAllText(System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath + "\\emails\\appointment_template.html");
+              string professionalmsg= System.IO.File.ReadAllText(System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath + "\\emails\\appointment_template.html");
                 // Professional template repeats the customer fields and adds the customer's email,
                 // phone and new-client line.
-                professoinatmsg = professoinatmsg.Replace("{username}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.Account.firstname + " " + avt.BookedAppointments[0].Appointment.Account.lastname));
-                professoinatmsg = professoinatmsg.Replace("{professional}", HttpUtility.HtmlEncode(avt.Professional.firstname + " " + avt.Professional.lastname));
-                professoinatmsg = professoinatmsg.Replace("{practice}", HttpUtility.HtmlEncode(avt.Professional.Account.name));
-                professoinatmsg = professoinatmsg.Replace("{reason}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.reason));
-                professoinatmsg = professoinatmsg.Replace("{time}", avt.start.ToShortTimeString());
-                professoinatmsg = professoinatmsg.Replace("{date}", avt.start.ToShortDateString());
-                professoinatmsg = professoinatmsg.Replace("{useremail}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.Account.email));
-                professoinatmsg = professoinatmsg.Replace("{userphone}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.Account.phone));
+                professionalmsg = professionalmsg.Replace("{username}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.Account.firstname + " " + avt.BookedAppointments[0].Appointment.Account.lastname));
+                professionalmsg = professionalmsg.Replace("{professional}", HttpUtility.HtmlEncode(avt.Professional.firstname + " " + avt.Professional.lastname));
+                professionalmsg = professionalmsg.Replace("{practice}", HttpUtility.HtmlEncode(avt.Professional.Account.name));
+                professionalmsg = professionalmsg.Replace("{reason}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.reason));
+                professionalmsg = professionalmsg.Replace("{time}", avt.start.ToShortTimeString());
+                professionalmsg = professionalmsg.Replace("{date}", avt.start.ToShortDateString());
+                professionalmsg = professionalmsg.Replace("{useremail}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.Account.email));
+                professionalmsg = professionalmsg.Replace("{userphone}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.Account.phone));
                 
 
-                professoinatmsg = professoinatmsg.Replace("{petname}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.petName));
-                professoinatmsg = professoinatmsg.Replace("{pettype}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.petType));
-                professoinatmsg = professoinatmsg.Replace("{petweight}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.PetWeight));
-                professoinatmsg = professoinatmsg.Replace("{petgender}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.PetGender));
-                professoinatmsg = professoinatmsg.Replace("{petbreed}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.Breed));
-                professoinatmsg = professoinatmsg.Replace("{pettemperament}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.PetTemperament));
-                professoinatmsg = professoinatmsg.Replace("{petdob}", avt.BookedAppointments[0].Appointment.PetDoB.ToString());
-                professoinatmsg = professoinatmsg.Replace("{spinstructions}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.specialInstruction));
+                professionalmsg = professionalmsg.Replace("{petname}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.petName));
+                professionalmsg = professionalmsg.Replace("{pettype}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.petType));
+                professionalmsg = professionalmsg.Replace("{petweight}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.PetWeight));
+                professionalmsg = professionalmsg.Replace("{petgender}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.PetGender));
+                professionalmsg = professionalmsg.Replace("{petbreed}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.Breed));
+                professionalmsg = professionalmsg.Replace("{pettemperament}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.PetTemperament));
+                professionalmsg = professionalmsg.Replace("{petdob}", avt.BookedAppointments[0].Appointment.PetDoB.ToString());
+                professionalmsg = professionalmsg.Replace("{spinstructions}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.specialInstruction));
                 // A booking whose new-client flag is not set reads as an existing customer.
-                professoinatmsg = professoinatmsg.Replace("{isnewclient}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.Account.firstname + " " + avt.BookedAppointments[0].Appointment.Account.lastname+ (avt.BookedAppointments[0].Appointment.newclient == true ? " is a new customer.":" is an existing customer.")));
-                professoinatmsg = professoinatmsg.Replace("{refno}", appid +"-"+ avt.BookedAppointments[0].Appointment.id);
+                professionalmsg = professionalmsg.Replace("{isnewclient}", HttpUtility.HtmlEncode(avt.BookedAppointments[0].Appointment.Account.firstname + " " + avt.BookedAppointments[0].Appointment.Account.lastname+ (avt.BookedAppointments[0].Appointment.newclient == true ? " is a new customer.":" is an existing customer.")));
+                professionalmsg = professionalmsg.Replace("{refno}", appid +"-"+ avt.BookedAppointments[0].Appointment.id);
                 to = new MailAddress(avt.Professional.Account.email);
                 msg.Dispose();
                 msg = new MailMessage(from, to);
                 msg.Subject = "New appointment at petvisits.example";
                 msg.IsBodyHtml = true;
-                msg.Body = professoinatmsg;
+                msg.Body = professionalmsg;
                 msg.Bcc.Add(admin);
                 msg.Bcc.Add(developer);
                 try{

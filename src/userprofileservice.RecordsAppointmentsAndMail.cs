@@ -78,12 +78,12 @@ public partial class userprofileservice : System.Web.Services.WebService
         }
         try
         {
-            using (PetDataContext _dc1 = new PetDataContext())
+            using (PetDataContext _dc = new PetDataContext())
             {
-                Appointment appointment1 = _dc1.Appointments.Where(a => a.id == _appid && a.accountid == int.Parse(Session["petlog"].ToString())).First();
-                appointment1.active = false;
+                Appointment appointment = _dc.Appointments.Where(a => a.id == _appid && a.accountid == int.Parse(Session["petlog"].ToString())).First();
+                appointment.active = false;
 
-                _dc1.SubmitChanges();
+                _dc.SubmitChanges();
             }
         }
         catch (Exception e)
@@ -104,18 +104,18 @@ public partial class userprofileservice : System.Web.Services.WebService
         }
         try
         {
-            using (PetDataContext _dc1 = new PetDataContext())
+            using (PetDataContext _dc = new PetDataContext())
             {
                 ProfessionalReview _prof = new ProfessionalReview();
                 _prof.RatingRecommend = Int32.Parse(ratingrecommend);
                 _prof.RatingWaitTime = Int32.Parse(ratingwaittime);
                 _prof.comment = comment;
-                _prof.appointmentid = _dc1.Appointments.Where(a => a.id == _appid && a.accountid == int.Parse(Session["petlog"].ToString())).First().id;
+                _prof.appointmentid = _dc.Appointments.Where(a => a.id == _appid && a.accountid == int.Parse(Session["petlog"].ToString())).First().id;
                 _prof.useUserName = Boolean.Parse(usemyname);
                 _prof.occurred = DateTime.Now;
 
-                _dc1.ProfessionalReviews.InsertOnSubmit(_prof);
-                _dc1.SubmitChanges();
+                _dc.ProfessionalReviews.InsertOnSubmit(_prof);
+                _dc.SubmitChanges();
             }
         }
         catch (Exception e)
@@ -136,11 +136,11 @@ public partial class userprofileservice : System.Web.Services.WebService
         }
         JavaScriptSerializer serializer = new JavaScriptSerializer();
         dynamic d = serializer.Deserialize<object>(items);
-        PetDataContext _dc1 = new PetDataContext();
-        Account _a = _dc1.Accounts.Where(ac => ac.id == int.Parse(Session["petlog"].ToString())).First();
+        PetDataContext _dc = new PetDataContext();
+        Account _a = _dc.Accounts.Where(ac => ac.id == int.Parse(Session["petlog"].ToString())).First();
         string reciever = d["ddl_reciever"].ToString();
-        bool toProfessional = _dc1.Professionals.Any(p => p.email == reciever);
-        _dc1.Dispose();
+        bool toProfessional = _dc.Professionals.Any(p => p.email == reciever);
+        _dc.Dispose();
 
         SmtpClient client = new SmtpClient();
         MailAddress from = new MailAddress("info@vetbooking.example", "VetBooking");
